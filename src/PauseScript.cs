@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Pause panel: resume, back to the menu, more games; Escape acts as Resume.
+/// </summary>
+public class PauseScript : MonoBehaviour {
+	public GameObject btnResume,btnExit, btnMoreGames;
+	public AudioClip sndBtn;
+	
+	void Start () {
+		tk2dButton tk2dBtn=btnResume.GetComponent<tk2dButton>();
+		tk2dBtn.ButtonPressedEvent+=onResume;
+		tk2dButton tk2dBtn2=btnExit.GetComponent<tk2dButton>();
+		tk2dBtn2.ButtonPressedEvent+=onExit;
+		tk2dButton tk2dBtn4=btnMoreGames.GetComponent<tk2dButton>();
+		tk2dBtn4.ButtonPressedEvent+=onMoreGames;
+		ConfigManager.Instance.fixScale(this.transform);
+	}
+	void onResume(tk2dButton btn){
+		SoundManager.Instance.resumeMusic();
+		SoundManager.Instance.playSound(SoundType.Btn);
+		GameManagerScript.Instance.resumeGame();
+	}
+	void onExit(tk2dButton btn){
+		PluginScript.Instance.track("/game/exit");
+		PluginScript.Instance.hidePub();
+		// Sets the ad default before the menu loads; the menu is set to MainMenu so MenuScript
+		// opens on the main panel.
+		PluginScript.Instance.changeDefaultPub(1);
+		SoundManager.Instance.playSound(SoundType.Btn);
+		ManagerScript.Instance.menu=MenuType.MainMenu;
+		TransManager.Instance.LoadScene ("MenuScene",true);
+	}
+	void onMoreGames(tk2dButton btn){
+		PluginScript.Instance.track("/game/moregames");
+		SoundManager.Instance.playSound(SoundType.Btn);
+		PluginScript.Instance.showMoreGames();
+	}
+	
+	void FixedUpdate(){
+		if(Input.GetKeyDown(KeyCode.Escape)){
+			this.onResume(null);	
+		}
+	}
+}
