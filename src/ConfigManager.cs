@@ -32,7 +32,7 @@ public class ConfigManager : MonoBehaviour {
 		}
 	}
 	
-	public ResType res=ResType.x640x960;
+	public ResType res=ResType.Res_640x960;
 	
 	private bool sound;
 	public bool Sound {

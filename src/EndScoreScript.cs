@@ -38,7 +38,7 @@ public class EndScoreScript : MonoBehaviour {
 		ManagerScript.Instance.increaseTime(time);
 		
 		// Finishing campaign level 1 marks the first launch as done and unlocks survival.
-		if (ManagerScript.Instance.mode==GameType.Campaign && ManagerScript.Instance.level==1) {
+		if (ManagerScript.Instance.mode==GameType.Evolution && ManagerScript.Instance.level==1) {
 			PlayerPrefs.SetInt("noFirstLaunch", 1);
 			PluginScript.Instance.saveBoolForCloud("noFirstLaunch", true);
 			

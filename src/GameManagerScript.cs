@@ -618,25 +618,25 @@ public class GameManagerScript : MonoBehaviour
 				tabBossBonus[1] = bonusHealth ;
 				tabBossBonus[2] = bonusMini ;
 				
-				if(levelUp[(int)UpgradeType.MachineGun] > 0)
+				if(levelUp[(int)UpgradeType.Power_Fire] > 0)
 				{
 					tabBossBonus[numBossBonus] = bonusFire ;
 					numBossBonus ++ ;
 				}
 				
-				if(levelUp[(int)UpgradeType.Missile] > 0)
+				if(levelUp[(int)UpgradeType.Power_Missile] > 0)
 				{
 					tabBossBonus[numBossBonus] = bonusMissile ;
 					numBossBonus ++ ;
 				}
 				
-				if(levelUp[(int)UpgradeType.Arc] > 0)
+				if(levelUp[(int)UpgradeType.Power_Arc] > 0)
 				{
 					tabBossBonus[numBossBonus] = bonusArc ;
 					numBossBonus ++ ;
 				}
 				
-				if(levelUp[(int)UpgradeType.Lazer] > 0)
+				if(levelUp[(int)UpgradeType.Power_BigLaser] > 0)
 				{
 					tabBossBonus[numBossBonus] = bonusBigLaser ;
 					numBossBonus ++ ;
@@ -709,21 +709,21 @@ public class GameManagerScript : MonoBehaviour
 				{
 				// Weapon bonuses whose upgrade is not unlocked spawn nothing; unknown ids fall
 				// back to a shield.
-				case "fire" : if(levelUp[(int)UpgradeType.MachineGun] > 0)
+				case "fire" : if(levelUp[(int)UpgradeType.Power_Fire] > 0)
 					newBonus = Instantiate(bonusFire,listObjects[index].pos,Quaternion.identity) as GameObject;
 							
 					break;
-				case "missile" : if(levelUp[(int)UpgradeType.Missile] > 0)
+				case "missile" : if(levelUp[(int)UpgradeType.Power_Missile] > 0)
 					newBonus = Instantiate(bonusMissile,listObjects[index].pos,Quaternion.identity) as GameObject;
 					break;
-				case "arc" : if(levelUp[(int)UpgradeType.Arc] > 0)
+				case "arc" : if(levelUp[(int)UpgradeType.Power_Arc] > 0)
 					newBonus = Instantiate(bonusArc,listObjects[index].pos,Quaternion.identity) as GameObject;
 					break;
 				case "shield" : newBonus = Instantiate(bonusShield,listObjects[index].pos,Quaternion.identity)as GameObject;
 					break;
 				case "health" : newBonus = Instantiate(bonusHealth,listObjects[index].pos,Quaternion.identity) as GameObject;
 					break;
-				case "biglaser" : if(levelUp[(int)UpgradeType.Lazer] > 0)
+				case "biglaser" : if(levelUp[(int)UpgradeType.Power_BigLaser] > 0)
 					newBonus = Instantiate(bonusBigLaser,listObjects[index].pos,Quaternion.identity) as GameObject;
 					break;
 				

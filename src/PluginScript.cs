@@ -201,6 +201,10 @@ public class PluginScript : MonoBehaviour
     public void submitAchievement(string idAchievement, int percent)
     {
      	if(!gameCenter) return;
+		jvalue[] args = new jvalue[2];
+		args[0].l = AndroidJNI.NewStringUTF(idAchievement);
+		args[1].i = percent;
+		CallAppStaticVoidMethod("submitAchievement", "(Ljava/lang/String;I)V", args);
     }
 
     public void resetAchievement()
@@ -212,6 +216,10 @@ public class PluginScript : MonoBehaviour
     public void submitScore(string idLeaderboard, int score)
     {
      	if(!gameCenter) return;
+		jvalue[] args = new jvalue[2];
+		args[0].l = AndroidJNI.NewStringUTF(idLeaderboard);
+		args[1].i = score;
+		CallAppStaticVoidMethod("submitScore", "(Ljava/lang/String;I)V", args);
     }
 	 
 
@@ -244,7 +252,9 @@ public class PluginScript : MonoBehaviour
 	public void addInApp( string inAppIden )
     {
 		if(!inApp) return;
-		
+		jvalue[] args = new jvalue[1];
+		args[0].l = AndroidJNI.NewStringUTF(inAppIden);
+		CallAppStaticVoidMethod("addInApp", "(Ljava/lang/String;)V", args);
     }
 	
 	
@@ -258,7 +268,11 @@ public class PluginScript : MonoBehaviour
 	public void showBuyFeature( string featureID, string title, string desc )
 	{	
 		if(!inApp) return;
-		
+		jvalue[] args = new jvalue[3];
+		args[0].l = AndroidJNI.NewStringUTF(featureID);
+		args[1].l = AndroidJNI.NewStringUTF(title);
+		args[2].l = AndroidJNI.NewStringUTF(desc);
+		CallAppStaticVoidMethod("showBuyFeature", "(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V", args);
 	}
 	
     public void restorePurchases()
@@ -285,17 +299,26 @@ public class PluginScript : MonoBehaviour
 	
 	public void saveBoolForCloud( string key, bool val ){
 		if(!cloud) return;
-		
+		jvalue[] args = new jvalue[2];
+		args[0].l = AndroidJNI.NewStringUTF(key);
+		args[1].z = val;
+		CallAppStaticVoidMethod("saveBoolForCloud", "(Ljava/lang/String;Z)V", args);
 	}
 	
 	public void saveIntForCloud( string key, int val ){
 		if(!cloud) return;
-		
+		jvalue[] args = new jvalue[2];
+		args[0].l = AndroidJNI.NewStringUTF(key);
+		args[1].i = val;
+		CallAppStaticVoidMethod("saveIntForCloud", "(Ljava/lang/String;I)V", args);
 	}
 	
 	public void saveStringForCloud( string key, string val ){
 		if(!cloud) return;
-		
+		jvalue[] args = new jvalue[2];
+		args[0].l = AndroidJNI.NewStringUTF(key);
+		args[1].l = AndroidJNI.NewStringUTF(val);
+		CallAppStaticVoidMethod("saveStringForCloud", "(Ljava/lang/String;Ljava/lang/String;)V", args);
 	}
 	
 	

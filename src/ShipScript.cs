@@ -372,9 +372,9 @@ public class ShipScript : MonoBehaviour {
 	public void damagePlayer(float damage) {
 		SoundManager.Instance.vibrate ();
 
-		// Incoming damage is scaled by the defense ratio for upgrade level slot 9; life is clamped
+		// Incoming damage is scaled by the defense ratio for upgrade level slot 5; life is clamped
 		// at 0 before the HUD update so the bar never goes negative.
-		life -= damage * GameManagerScript.Instance.listRatioUp.defense [GameManagerScript.Instance.levelUp [9]];
+		life -= damage * GameManagerScript.Instance.listRatioUp.defense [GameManagerScript.Instance.levelUp [5]];
 		
 		if (life < 0)
 			life = 0;
