@@ -83,7 +83,7 @@ public class PopupScript : MonoBehaviour {
 				// The test is >=, so a word that would exactly fill the line still wraps.
 				if(sizeLigne+tempSize+realSizeChar >= sizeMaxLine)
 				{
-					sizeLigne = 0;
+					sizeLigne = tempSize+realSizeChar;
 					tempSize = 0;
 					newTxt+="\n"+temp+" ";
 					temp = "";

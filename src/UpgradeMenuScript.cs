@@ -121,10 +121,8 @@ public class UpgradeMenuScript : MonoBehaviour {
 		nbStarTxt.text = "X "+nbStar;
 		nbStarTxt.Commit();
 		
-		// This adds onUpgrade again each time it runs. This method also reads listPriceValue,
-		// while every other path reads listPriceValueAndroid.
+		// This method reads listPriceValue, while every other path reads listPriceValueAndroid.
 		for (int i=0; i<10; ++i){
-			listUp[i].ButtonPressedEvent += onUpgrade;
 			levelUp[i] = PlayerPrefs.GetInt("up"+i, 0);
 			if (levelUp[i] < puis.listPriceValue[i].price.Count){
 				listLevel[i].text = TextManager.GetText("Lvl")+" "+levelUp[i];
@@ -330,6 +328,7 @@ public class UpgradeMenuScript : MonoBehaviour {
 						if (levelUp[i] < puis.listPriceValueAndroid[i].price.Count){
 							if (nbStar < puis.listPriceValueAndroid[i].price[levelUp[i]]){
 								listIcon[i].color = Color.gray;
+								listUp[i].enabled = false;
 							}else{
 								listIcon[i].color = Color.white;
 							}

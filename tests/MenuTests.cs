@@ -35,7 +35,7 @@ public class MenuTests
 		TestGame.Do("tap Ok", "wait 0.1", "back", "wait 0.1");
 		Assert.True(TestGame.Has("[text] PopupTitle: Quit the game?"));
 		TestGame.Do("tap No", "wait 0.1");
-		Assert.False(find("Popup").active);
+		Assert.Null(find("No"));
 		TestGame.Do("back", "wait 0.1", "tap Yes");
 		Assert.True(Engine.QuitAsked);
 		Assert.Equal(0, Engine.Errors);
@@ -80,7 +80,7 @@ public class MenuTests
 	[Fact]
 	public void ShopSellsAnAffordableUpgrade() {
 		start("noFirstLaunch", 1, "nbStar", 60);
-		TestGame.Do("tap Evolution", "wait 2", "tap Ok", "tap ArcBtn2", "tap BombBtn1", "tap No", "tap BombBtn1");
+		TestGame.Do("tap Evolution", "wait 2", "tap Ok", "tap ArcBtn2", "tap BombBtn1", "wait 0.1", "tap No", "wait 0.1", "tap BombBtn1", "wait 0.1");
 		Assert.True(TestGame.Has("[tap] ArcBtn2 is not enabled"));
 		Assert.Equal(Color.gray, find("ArcIcon").GetComponent<tk2dSprite>().color);
 		Assert.True(TestGame.Has("[text] PopupTitle: Bombs") && TestGame.Has("[text] PopupPrice: 50"));
@@ -153,7 +153,7 @@ public class MenuTests
 	[Fact]
 	public void CloudBringsValuesBack() {
 		shop("nbStar", 60);
-		TestGame.Do("tap ShieldBtn3", "tap Yes");
+		TestGame.Do("tap ShieldBtn3", "wait 0.1", "tap Yes", "wait 0.1");
 		File.Delete("playerprefs.txt");
 		TestGame.Boot(fresh: false);
 		TestGame.Do("wait 4");
