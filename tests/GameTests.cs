@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,15 +6,14 @@ using Xunit;
 // rules behind them (hits on enemies, the level reader, the end screen's saves).
 public class GameTests
 {
-	// A first launch: the main menu's Evolution starts level 1 on easy; returns once the ship has flown in.
+	// On a first launch the main menu's Evolution starts level 1 on easy; returns once the ship has flown in.
 	static void startLevel1(params string[] menu) {
-		TestGame.Boot();
 		TestGame.Do("wait 4");
 		TestGame.Do(menu);
 		TestGame.Do("tap Evolution", "wait 5");
 	}
 
-	// Level and difficulty as the level select sets them, then the game through the loading screen.
+	// Mode, level and difficulty as the level select sets them, then the game through the loading screen.
 	static void startLevel(int level, int diff) {
 		TestGame.Boot();
 		TestGame.Do("wait 4");
@@ -28,18 +28,17 @@ public class GameTests
 		return GameObject.FindGameObjectWithTag("Player");
 	}
 
-	// Puts a shot or enemy from the game's prefabs at a pixel, as the enemies and the ship do.
+	// A prefab of the game put at a pixel, as the enemies, the generators and the ship put them.
 	static GameObject put(string prefab, float x, float y) {
 		return Object.Instantiate(ConfigManager.Instance.GetPrefab(prefab), new Vector3(x, y, -2), Quaternion.identity) as GameObject;
 	}
 
 	static void shootShip(float damage) {
-		GameObject laser=put("LaserEnemy", ship().transform.position.x, ship().transform.position.y);
-		laser.GetComponent<LaserScript>().damage=damage;
+		put("LaserEnemy", ship().transform.position.x, ship().transform.position.y).GetComponent<LaserScript>().damage=damage;
 		TestGame.Do("wait 0.1");
 	}
 
-	static void playerShot(float x, float y, float damage, float distMaxAoe=0) {
+	static void shootEnemy(float x, float y, float damage, float distMaxAoe=0) {
 		LaserScript laser=put(distMaxAoe > 0 ? "Missile" : "LaserFire", x, y).GetComponent<LaserScript>();
 		laser.damage=damage;
 		laser.aoe=distMaxAoe > 0;
@@ -61,6 +60,7 @@ public class GameTests
 
 	[Fact]
 	public void EnemiesComeMoveAndShootTheShipFollowsTheFingerAndKillsThemForScoreAndStars() {
+		TestGame.Boot();
 		startLevel1();
 		GameObject enemy=Engine.FindActive("Enemy01(Clone)");
 		float y=enemy.transform.position.y;
@@ -78,7 +78,8 @@ public class GameTests
 	}
 
 	[Fact]
-	public void InDirectModeTheShipGoesWhereTheFingerIs() {
+	public void InDirectModeTheShipGoesAboveTheFinger() {
+		TestGame.Boot();
 		startLevel1("tap Options", "wait 1", "tap Move", "wait 1", "tap Ok", "wait 0.5", "tap Back", "wait 1");
 		TestGame.Do("touch 200 200", "wait 1");
 		Assert.Equal(200, ship().transform.position.x, 0);
@@ -87,13 +88,20 @@ public class GameTests
 	}
 
 	[Fact]
-	public void HitsTakeLifeALostLifeBringsANewShipAndTheLastOneEndsTheGame() {
+	public void HitsTakeLifeANewShipComesWithWeaponsOneLevelDownAndTheLastLifeEndsTheGame() {
+		TestGame.Boot();
+		PlayerPrefs.SetInt("up7", 1);   // Fire bought once: a fire bonus lifts the shot to level 1
 		startLevel1();
 		TestGame.Do("wait 3");
-		shootShip(30);
+		put("bonusFire", ship().transform.position.x, ship().transform.position.y);
+		TestGame.Do("wait 0.1");
+		Assert.Equal(1, GameManagerScript.Instance.listLevelShoot[0]);
+		shootShip(30);   // 30 x 0.5 on easy of 10
 		Assert.Null(ship());
 		Assert.True(TestGame.Has("[text] NbLife: X0"));
-		TestGame.Do("wait 1");
+		TestGame.Do("wait 0.9");
+		Assert.Null(ship());
+		TestGame.Do("wait 0.2");
 		Assert.NotNull(ship());
 		Assert.Equal(0, GameManagerScript.Instance.listLevelShoot[0]);
 		TestGame.Do("wait 3.5");
@@ -102,15 +110,27 @@ public class GameTests
 		Assert.Equal(1, PlayerPrefs.GetInt("levelMax", 1));
 		Assert.Equal(0, PlayerPrefs.GetInt("lastLevel", 0));
 		Assert.Equal(1, PlayerPrefs.GetInt("noFirstLaunch"));
-		Assert.Equal(PlayerPrefs.GetInt("nbStar0"), GameManagerScript.Instance.nbStar);
+		Assert.Equal(GameManagerScript.Instance.nbStar, PlayerPrefs.GetInt("nbStar"));
+		TestGame.Do("tap Retry", "wait 5");
+		Assert.Equal(2, GameManagerScript.Instance.nbLife);
+		Assert.NotNull(ship());
+		Assert.True(TestGame.Has("[text] Score: 000000000"));
+		TestGame.Do("wait 3");
+		shootShip(30);
+		TestGame.Do("wait 4.5");
+		shootShip(30);
+		TestGame.Do("tap Upgrade", "wait 2");
+		Assert.True(TestGame.Has("[scene] MenuScene"));
+		Assert.Equal(MenuType.UpgradeMenu, ManagerScript.Instance.menu);
 		Assert.Equal(0, Engine.Errors);
 	}
 
 	[Fact]
 	public void DefenseUpgradesLessenTheHits() {
+		TestGame.Boot();
 		startLevel1();
 		TestGame.Do("wait 3");
-		shootShip(8);   // 8 x 0.5 (easy) of 10
+		shootShip(8);   // 8 x 0.5 on easy of 10
 		Assert.Equal(0.6f, Engine.FindActive("LifeBar").transform.localScale.x, 3);
 		PlayerPrefs.SetInt("up5", 3);
 		TestGame.Do("tap Pause", "wait 0.1", "tap Exit", "wait 3", "tap Evolution", "wait 8");
@@ -120,11 +140,11 @@ public class GameTests
 
 	[Fact]
 	public void PauseButtonBackKeyAndSleepStopTheGame() {
+		TestGame.Boot();
 		startLevel1();
 		TestGame.Do("tap Pause", "wait 1");
 		Assert.True(GameManagerScript.Instance.pause);
 		Assert.True(TestGame.Has("[text] PauseTitle: Pause"));
-		float y=ship().transform.position.y;
 		TestGame.Do("tap Resume", "wait 0.1", "back", "wait 0.5");
 		Assert.True(GameManagerScript.Instance.pause);
 		TestGame.Do("back", "wait 0.1");
@@ -140,6 +160,7 @@ public class GameTests
 
 	[Fact]
 	public void ClearingLevel1ShowsStageClearSavesTheProgressAndNextGoesOn() {
+		TestGame.Boot();
 		startLevel1();
 		TestGame.Do("wait 36");
 		Assert.True(TestGame.Has("[text] StageClear: Stage clear"));
@@ -152,9 +173,59 @@ public class GameTests
 		Assert.Equal(stars, PlayerPrefs.GetInt("nbStar"));
 		Assert.True(TestGame.Has("[native] saveIntForCloud levelMax 2"));
 		Assert.True(TestGame.Has("[native] submitAchievement ach.UnlockSurvival 100"));
-		TestGame.Do("tap Next", "wait 2");
+		TestGame.Do("tap Next", "wait 5");
 		Assert.Equal(2, ManagerScript.Instance.level);
 		Assert.NotNull(ship());
+		shootShip(30);
+		TestGame.Do("wait 4.5");
+		shootShip(30);
+		TestGame.Do("tap Home", "wait 2");
+		Assert.True(TestGame.Has("[scene] MenuScene"));
+		Assert.Equal(MenuType.MainMenu, ManagerScript.Instance.menu);
 		Assert.Equal(0, Engine.Errors);
+	}
+
+	[Fact]
+	public void PlayerShotsHitEnemiesByTheAttackRatio() {
+		TestGame.Boot();
+		startLevel1();
+		GameObject enemy=put("Enemy01", 100, 600);   // life 2, off the ship's line
+		shootEnemy(100, 600, 1.5f);
+		Assert.True(enemy);
+		shootEnemy(100, 600, 1.5f);
+		Assert.False(enemy);
+		TestGame.Boot();
+		PlayerPrefs.SetInt("up9", 3);   // Attack 3: shots count double
+		startLevel1();
+		enemy=put("Enemy01", 100, 600);
+		shootEnemy(100, 600, 1);
+		Assert.False(enemy);
+	}
+
+	[Fact]
+	public void AnAoeShotHurtsTheEnemiesWithinItsReach() {
+		TestGame.Boot();
+		startLevel1();
+		GameObject hit=put("Enemy01", 100, 600), near=put("Enemy01", 170, 600), far=put("Enemy01", 190, 600);
+		shootEnemy(100, 600, 2, 40);   // reach 40 x Mul 2 = 80 pixels
+		Assert.False(hit);
+		Assert.False(near);
+		Assert.True(far);
+	}
+
+	[Theory]
+	[InlineData(0, 3)]
+	[InlineData(1, 4)]
+	[InlineData(2, 6)]
+	public void TheLevelReaderTakesTheCountOfTheDifficulty(int diff, int nb) {
+		startLevel(2, diff);   // level 2 opens with nb 4, nbEasy 3, nbHard 6
+		Assert.Equal(nb, Engine.FindActive("GeneratorEnemy(Clone)").GetComponent<GeneratorEnemyScript>().info.nb);
+	}
+
+	[Fact]
+	public void TheLevelReaderDropsWhatCountsZero() {
+		startLevel(1, 0);   // level 1's last wave has nbEasy 0: six of its seven objects come
+		TestGame.Do("wait 22");
+		Assert.Equal(6, Engine.Lines.Count(l => l.StartsWith("[log] Time :")));
 	}
 }

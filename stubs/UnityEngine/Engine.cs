@@ -223,7 +223,7 @@ namespace UnityEngine
 				int n=mi.GetParameters().Length;
 				mi.Invoke(m, n==0 ? null : (args ?? new object[n]));
 			} catch(TargetInvocationException e) {
-				ReportError(e.InnerException ?? e, m.GetType().Name+"."+method);
+				ReportError(e, m.GetType().Name+"."+method);
 			} catch(ArgumentException e) {
 				ReportError(e, m.GetType().Name+"."+method);
 			}
@@ -244,6 +244,8 @@ namespace UnityEngine
 		}
 
 		public static void ReportError(Exception e, string where) {
+			while(e is TargetInvocationException && e.InnerException!=null)
+				e=e.InnerException;
 			Errors++;
 			string at=e.StackTrace==null ? "" : e.StackTrace.Split('\n')[0].Trim();
 			Print("[error] "+where+": "+e.GetType().Name+": "+e.Message+" "+at);
