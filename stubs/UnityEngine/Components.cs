@@ -174,16 +174,13 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume=1;
-		public bool isPlaying;
 
 		public void Play() {
-			isPlaying=true;
 			Engine.Print("[music] "+(clip==null ? "" : clip.name));
 		}
-		public void Stop() { isPlaying=false; }
-		public void Pause() { isPlaying=false; }
+		public void Stop() { }
+		public void Pause() { }
 		public void PlayOneShot(AudioClip clip) { Engine.Print("[sound] "+(clip==null ? "" : clip.name)); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
 	}
 
 	public class Texture : Object

@@ -90,7 +90,6 @@ namespace UnityEngine
 		}
 		public void SetActiveRecursively(bool state) { Engine.SetActive(Hierarchy(), state); }
 
-		public bool CompareTag(string t) { return tag==t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type componentType) {

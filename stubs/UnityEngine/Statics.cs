@@ -11,31 +11,15 @@ namespace UnityEngine
 		public const float PI=(float)Math.PI;
 		public const float Deg2Rad=PI/180f;
 		public const float Rad2Deg=180f/PI;
-		public const float Epsilon=1.401298E-45f;
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Min(float a, float b) { return a<b ? a : b; }
-		public static int Min(int a, int b) { return a<b ? a : b; }
-		public static float Max(float a, float b) { return a>b ? a : b; }
-		public static int Max(int a, int b) { return a>b ? a : b; }
-		public static float Floor(float f) { return (float)Math.Floor(f); }
-		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static float Clamp(float v, float min, float max) { return v<min ? min : v>max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v<min ? min : v>max ? max : v; }
-		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
-		public static float Lerp(float a, float b, float t) { return a+(b-a)*Clamp01(t); }
 		public static float Sign(float f) { return f>=0 ? 1 : -1; }
-		public static bool Approximately(float a, float b) { return Math.Abs(b-a)<Math.Max(1E-06f*Math.Max(Math.Abs(a), Math.Abs(b)), 1.12103877E-44f); }
 	}
 
 	public static class Random
@@ -77,13 +61,11 @@ namespace UnityEngine
 			"Player", "Enemy", "LaserPlayer", "LaserEnemy", "Bonus" };
 
 		public static int NameToLayer(string name) { return Array.IndexOf(listLayer, name); }
-		public static string LayerToName(int layer) { return layer>=0 && layer<listLayer.Length ? listLayer[layer] : ""; }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Print("[log] "+message); }
-		public static void LogWarning(object message) { Engine.Print("[log] "+message); }
 		public static void LogError(object message) { Engine.Print("[log] "+message); }
 	}
 
@@ -123,7 +105,6 @@ namespace UnityEngine
 			return Prefs.TryGetValue(key, out v) ? v : defaultValue;
 		}
 		public static void SetInt(string key, int value) { Prefs[key]=value; }
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static void DeleteAll() { Prefs.Clear(); }
 		public static void Save() {
 			List<string> lines=new List<string>();
@@ -147,7 +128,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
-		public static string loadedLevelName { get { return Engine.loadedLevel>=0 ? Engine.listSceneName[Engine.loadedLevel] : ""; } }
 
 		public static void LoadLevel(int index) { Engine.AskLoad(index); }
 		public static void LoadLevel(string name) { Engine.AskLoad(Engine.SceneIndex(name)); }

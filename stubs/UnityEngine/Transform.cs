@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal List<Transform> listChild=new List<Transform>();
 
 		public Vector3 localPosition { get { return lp; } set { lp=value; } }
-		public Quaternion localRotation { get { return lr; } set { lr=value; } }
 		public Vector3 localScale { get { return ls; } set { ls=value; } }
 
 		public Vector3 lossyScale { get { return par==null ? ls : Vector3.Scale(par.lossyScale, ls); } }
@@ -45,7 +44,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return listChild.Count; } }
 		public Transform GetChild(int index) { return listChild[index]; }
 
 		public Vector3 TransformPoint(Vector3 p) {

@@ -25,9 +25,6 @@ namespace UnityEngine
 		}
 		public void Normalize() { this=normalized; }
 
-		public static float Distance(Vector2 a, Vector2 b) { return (a-b).magnitude; }
-		public static float Dot(Vector2 a, Vector2 b) { return a.x*b.x+a.y*b.y; }
-		public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t=Mathf.Clamp01(t); return a+(b-a)*t; }
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x+b.x, a.y+b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x-b.x, a.y-b.y); }
@@ -71,10 +68,7 @@ namespace UnityEngine
 		}
 		public void Normalize() { this=normalized; }
 
-		public static float Distance(Vector3 a, Vector3 b) { return (a-b).magnitude; }
-		public static float Dot(Vector3 a, Vector3 b) { return a.x*b.x+a.y*b.y+a.z*b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y*b.z-a.z*b.y, a.z*b.x-a.x*b.z, a.x*b.y-a.y*b.x); }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t=Mathf.Clamp01(t); return a+(b-a)*t; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x*b.x, a.y*b.y, a.z*b.z); }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x+b.x, a.y+b.y, a.z+b.z); }
@@ -157,8 +151,6 @@ namespace UnityEngine
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
-		public static Color green { get { return new Color(0, 1, 0, 1); } }
-		public static Color blue { get { return new Color(0, 0, 1, 1); } }
 		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
 		public static bool operator ==(Color p, Color q) {
@@ -191,10 +183,6 @@ namespace UnityEngine
 		public Vector3 min { get { return center-extents; } }
 		public Vector3 max { get { return center+extents; } }
 
-		public bool Intersects(Bounds o) {
-			Vector3 a=min, b=max, c=o.min, d=o.max;
-			return a.x<=d.x && b.x>=c.x && a.y<=d.y && b.y>=c.y && a.z<=d.z && b.z>=c.z;
-		}
 	}
 
 	public struct Ray
