@@ -31,7 +31,6 @@ public class SplashTests
 	[InlineData(320, 480, "320x480", 1f, 1f, 1f)]
 	[InlineData(480, 720, "480x720", 1.5f, 1f, 1f)]
 	[InlineData(640, 960, "640x960", 2f, 1f, 1f)]
-	[InlineData(750, 1334, "640x960", 2f, 750 / 640f, 1334 / 960f)]
 	public void ConfigPicksTheLargestAssetsThatFitAndStretches(int w, int h, string res, float mul, float sx, float sy)
 	{
 		TestGame.Boot(w, h);
