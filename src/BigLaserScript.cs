@@ -144,7 +144,7 @@ public class BigLaserScript : MonoBehaviour {
 						if (shipScript != null) {
 							if (shipScript.invincibleTime <= 0) {
 								if (shipScript.shieldIsActive) {
-									ShieldScript shieldScript=lastGo.GetComponent<ShieldScript>();
+									ShieldScript shieldScript=shipScript.shield.GetComponent<ShieldScript>();
 									shieldScript.damage(damage, transform.position, new Vector2(0,-1));
 								} else {
 									shipScript.damagePlayer(damage);

@@ -663,7 +663,9 @@ public class GameManagerScript : MonoBehaviour
 			{
 				if(ManagerScript.Instance.mode == GameType.Survival)
 				{
-					 nextLevel(false);
+					// Not once the last life is lost: the end screen stays on this level.
+					if(nbLife > 0)
+						nextLevel(false);
 				}
 				else
 				{

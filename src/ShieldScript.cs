@@ -136,9 +136,9 @@ public class ShieldScript : MonoBehaviour {
 		
 		Shield.renderer.material.SetFloat("_Gradient", 1-hs.percentLifeShield);
 		
-		// At empty shield the fade-out target is 0; once alpha drops below it, the shield turns
-		// itself off.
-		if(hs.percentLifeShield == 0)
+		// At empty shield (spent, its gauge drained; a new shield's gauge may still read 0) the
+		// fade-out target is 0; once alpha drops below it, the shield turns itself off.
+		if(life <= 0 && hs.percentLifeShield == 0)
 			newAlpha = 0;
 		
 		if(alpha != newAlpha) {

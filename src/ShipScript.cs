@@ -370,6 +370,9 @@ public class ShipScript : MonoBehaviour {
 	
 	//manage damage on the ship and update the hud
 	public void damagePlayer(float damage) {
+		// A ship already dead this frame (two hits in one step) loses no second life.
+		if (life <= 0)
+			return;
 		SoundManager.Instance.vibrate ();
 
 		// Incoming damage is scaled by the defense ratio for upgrade level slot 5; life is clamped
