@@ -63,7 +63,7 @@ public static partial class GameScene
 	}
 
 	static GameObject Boss0(float mul) {
-		GameObject go=Enemy("Boss0", 120*mul, 80, 50, 5000, 10,
+		GameObject go=Enemy("Boss0", 120*mul, 150, 50, 5000, 10,
 			new List<Shoot> { Gun(-40, -24, 2, 3, Wave(5, 3, -40, 20, 0.05f, 0.5f)), Gun(40, -24, 3.5f, 3, Wave(5, 3, -40, 20, 0.05f, 0.5f)), Gun(0, -30, 1, 1.5f, null) },
 			Booms(0, 0, 0, -30, 10, 0.2f, 30, -10, 0.4f, -20, -20, 0.6f, 20, 20, 0.8f));
 		go.GetComponent<BoxCollider>().size=new Vector3(120*mul, 60*mul, 1);
