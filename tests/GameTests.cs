@@ -13,33 +13,13 @@ public class GameTests
 		TestGame.Do("tap Evolution", "wait 5");
 	}
 
-	// Mode, level and difficulty as the level select sets them, then the game through the loading screen.
-	static void startLevel(int level, int diff) {
-		TestGame.Boot();
-		TestGame.Do("wait 4");
-		ManagerScript.Instance.mode=GameType.Evolution;
-		ManagerScript.Instance.level=level;
-		ManagerScript.Instance.diff=diff;
-		TransManager.Instance.LoadScene("LoadingScene", true);
-		TestGame.Do("wait 5");
-	}
-
-	static GameObject ship() {
-		return GameObject.FindGameObjectWithTag("Player");
-	}
-
-	// A prefab of the game put at a pixel, as the enemies, the generators and the ship put them.
-	static GameObject put(string prefab, float x, float y) {
-		return Object.Instantiate(ConfigManager.Instance.GetPrefab(prefab), new Vector3(x, y, -2), Quaternion.identity) as GameObject;
-	}
-
 	static void shootShip(float damage) {
-		put("LaserEnemy", ship().transform.position.x, ship().transform.position.y).GetComponent<LaserScript>().damage=damage;
+		TestGame.Put("LaserEnemy", TestGame.Ship().transform.position.x, TestGame.Ship().transform.position.y).GetComponent<LaserScript>().damage=damage;
 		TestGame.Do("wait 0.1");
 	}
 
 	static void shootEnemy(float x, float y, float damage, float distMaxAoe=0) {
-		LaserScript laser=put(distMaxAoe > 0 ? "Missile" : "LaserFire", x, y).GetComponent<LaserScript>();
+		LaserScript laser=TestGame.Put(distMaxAoe > 0 ? "Missile" : "LaserFire", x, y).GetComponent<LaserScript>();
 		laser.damage=damage;
 		laser.aoe=distMaxAoe > 0;
 		laser.distMaxAoe=distMaxAoe;
@@ -67,7 +47,7 @@ public class GameTests
 		TestGame.Do("wait 0.2");
 		Assert.Equal(y-32, enemy.transform.position.y, 1);   // 80 a second in the 320x480 frame
 		TestGame.Do("touch 320 300", "wait 0.1", "touch 420 300", "wait 0.6");
-		Assert.Equal(420, ship().transform.position.x, 0);
+		Assert.Equal(420, TestGame.Ship().transform.position.x, 0);
 		TestGame.Do("touch 320 300", "wait 0.6", "release", "wait 3");
 		Assert.True(TestGame.Has("[text] Score: 000000100"));
 		TestGame.Do("wait 6");
@@ -82,8 +62,8 @@ public class GameTests
 		TestGame.Boot();
 		startLevel1("tap Options", "wait 1", "tap Move", "wait 1", "tap Ok", "wait 0.5", "tap Back", "wait 1");
 		TestGame.Do("touch 200 200", "wait 1");
-		Assert.Equal(200, ship().transform.position.x, 0);
-		Assert.Equal(260, ship().transform.position.y, 0);
+		Assert.Equal(200, TestGame.Ship().transform.position.x, 0);
+		Assert.Equal(260, TestGame.Ship().transform.position.y, 0);
 		Assert.Equal(0, Engine.Errors);
 	}
 
@@ -93,16 +73,16 @@ public class GameTests
 		PlayerPrefs.SetInt("up7", 1);   // Fire bought once: a fire bonus lifts the shot to level 1
 		startLevel1();
 		TestGame.Do("wait 3");
-		put("bonusFire", ship().transform.position.x, ship().transform.position.y);
+		TestGame.Put("bonusFire", TestGame.Ship().transform.position.x, TestGame.Ship().transform.position.y);
 		TestGame.Do("wait 0.1");
 		Assert.Equal(1, GameManagerScript.Instance.listLevelShoot[0]);
 		shootShip(30);   // 30 x 0.5 on easy of 10
-		Assert.Null(ship());
+		Assert.Null(TestGame.Ship());
 		Assert.True(TestGame.Has("[text] NbLife: X0"));
 		TestGame.Do("wait 0.9");
-		Assert.Null(ship());
+		Assert.Null(TestGame.Ship());
 		TestGame.Do("wait 0.2");
-		Assert.NotNull(ship());
+		Assert.NotNull(TestGame.Ship());
 		Assert.Equal(0, GameManagerScript.Instance.listLevelShoot[0]);
 		TestGame.Do("wait 3.5");
 		shootShip(30);
@@ -113,7 +93,7 @@ public class GameTests
 		Assert.Equal(GameManagerScript.Instance.nbStar, PlayerPrefs.GetInt("nbStar"));
 		TestGame.Do("tap Retry", "wait 5");
 		Assert.Equal(2, GameManagerScript.Instance.nbLife);
-		Assert.NotNull(ship());
+		Assert.NotNull(TestGame.Ship());
 		Assert.True(TestGame.Has("[text] Score: 000000000"));
 		TestGame.Do("wait 3");
 		shootShip(30);
@@ -175,7 +155,7 @@ public class GameTests
 		Assert.True(TestGame.Has("[native] submitAchievement ach.UnlockSurvival 100"));
 		TestGame.Do("tap Next", "wait 5");
 		Assert.Equal(2, ManagerScript.Instance.level);
-		Assert.NotNull(ship());
+		Assert.NotNull(TestGame.Ship());
 		shootShip(30);
 		TestGame.Do("wait 4.5");
 		shootShip(30);
@@ -189,7 +169,7 @@ public class GameTests
 	public void PlayerShotsHitEnemiesByTheAttackRatio() {
 		TestGame.Boot();
 		startLevel1();
-		GameObject enemy=put("Enemy01", 100, 600);   // life 2, off the ship's line
+		GameObject enemy=TestGame.Put("Enemy01", 100, 600);   // life 2, off the ship's line
 		shootEnemy(100, 600, 1.5f);
 		Assert.True(enemy);
 		shootEnemy(100, 600, 1.5f);
@@ -197,7 +177,7 @@ public class GameTests
 		TestGame.Boot();
 		PlayerPrefs.SetInt("up9", 3);   // Attack 3: shots count double
 		startLevel1();
-		enemy=put("Enemy01", 100, 600);
+		enemy=TestGame.Put("Enemy01", 100, 600);
 		shootEnemy(100, 600, 1);
 		Assert.False(enemy);
 	}
@@ -206,7 +186,7 @@ public class GameTests
 	public void AnAoeShotHurtsTheEnemiesWithinItsReach() {
 		TestGame.Boot();
 		startLevel1();
-		GameObject hit=put("Enemy01", 100, 600), near=put("Enemy01", 170, 600), far=put("Enemy01", 190, 600);
+		GameObject hit=TestGame.Put("Enemy01", 100, 600), near=TestGame.Put("Enemy01", 170, 600), far=TestGame.Put("Enemy01", 190, 600);
 		shootEnemy(100, 600, 2, 40);   // reach 40 x Mul 2 = 80 pixels
 		Assert.False(hit);
 		Assert.False(near);
@@ -218,13 +198,13 @@ public class GameTests
 	[InlineData(1, 4)]
 	[InlineData(2, 6)]
 	public void TheLevelReaderTakesTheCountOfTheDifficulty(int diff, int nb) {
-		startLevel(2, diff);   // level 2 opens with nb 4, nbEasy 3, nbHard 6
+		TestGame.StartLevel(GameType.Evolution, 2, diff);   // level 2 opens with nb 4, nbEasy 3, nbHard 6
 		Assert.Equal(nb, Engine.FindActive("GeneratorEnemy(Clone)").GetComponent<GeneratorEnemyScript>().info.nb);
 	}
 
 	[Fact]
 	public void TheLevelReaderDropsWhatCountsZero() {
-		startLevel(1, 0);   // level 1's last wave has nbEasy 0: six of its seven objects come
+		TestGame.StartLevel(GameType.Evolution, 1, 0);   // level 1's last wave has nbEasy 0: six of its seven objects come
 		TestGame.Do("wait 22");
 		Assert.Equal(6, Engine.Lines.Count(l => l.StartsWith("[log] Time :")));
 	}

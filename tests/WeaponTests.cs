@@ -6,41 +6,23 @@ using Xunit;
 // (hits and the level's end are in GameTests).
 public class WeaponTests
 {
-	// Saved values ("up7=2" ...), then a level as the menus set it; returns once the ship is in.
-	static void start(GameType mode, int level, int diff, params string[] prefs) {
-		TestGame.Boot();
-		foreach(string p in prefs)
-			PlayerPrefs.SetInt(p.Split('=')[0], int.Parse(p.Split('=')[1]));
-		TestGame.Do("wait 4");   // the menu
-		ManagerScript.Instance.mode=mode;
-		ManagerScript.Instance.level=level;
-		ManagerScript.Instance.diff=diff;
-		TransManager.Instance.LoadScene("LoadingScene", true);
-		TestGame.Do("wait 5");
-	}
-
 	// A drag to the left edge, where level 1 sends nothing for its first 17 seconds.
 	static void aside() { TestGame.Do("touch 320 300", "wait 0.1", "touch 80 300", "wait 1", "release"); }
 
-	static GameObject ship() { return GameObject.FindGameObjectWithTag("Player"); }
 	static string levels() { return string.Join(",", GameManagerScript.Instance.listLevelShoot.Take(4)); }   // fire, arc, missile, big laser
 	static bool shown(string name) { return Engine.FindActive(name).renderer.enabled; }
 	static float gauge(string bar) { return Engine.FindActive(bar).transform.localScale.x; }
 
-	static GameObject put(string prefab, float x, float y) {
-		return Object.Instantiate(ConfigManager.Instance.GetPrefab(prefab), new Vector3(x, y, -2), Quaternion.identity) as GameObject;
-	}
-
 	static void pick(string bonus, int times=1) {
 		for(int i=0;i<times;++i) {
-			put(bonus, ship().transform.position.x, ship().transform.position.y);
+			TestGame.Put(bonus, TestGame.Ship().transform.position.x, TestGame.Ship().transform.position.y);
 			TestGame.Do("wait 0.1");
 		}
 	}
 
 	// An enemy shot at the ship (dy 0) or at the top of its shield (dy 50), as the enemies fire them.
 	static void laser(float damage, float dy=0) {
-		put("LaserEnemy", ship().transform.position.x, ship().transform.position.y+dy).GetComponent<LaserScript>().damage=damage;
+		TestGame.Put("LaserEnemy", TestGame.Ship().transform.position.x, TestGame.Ship().transform.position.y+dy).GetComponent<LaserScript>().damage=damage;
 	}
 	static void shoot(float damage, float dy=0) {
 		laser(damage, dy);
@@ -49,13 +31,13 @@ public class WeaponTests
 
 	[Fact]
 	public void WeaponsRiseByPickupExcludeOneAnotherAndShowOnTheHud() {
-		start(GameType.Evolution, 1, 0, "up1=2", "up3=1", "up6=1", "up7=2");
+		TestGame.StartLevel(GameType.Evolution, 1, 0, "up1=2", "up3=1", "up6=1", "up7=2");
 		aside();
 		pick("BonusBigLaser");
 		TestGame.Do("wait 1");   // the last fire shots leave the screen
 		Assert.Equal("-1,-1,-1,0", levels());
 		Assert.True(TestGame.Has("[text] LvlPrimary: 1/1") && shown("IconBigLaser"));
-		GameObject near=put("Enemy01", 80, 400), far=put("Enemy04", 80, 800);   // life 2 and 12; the beam deals 1
+		GameObject near=TestGame.Put("Enemy01", 80, 400), far=TestGame.Put("Enemy04", 80, 800);   // life 2 and 12; the beam deals 1
 		TestGame.Do("wait 0.3");
 		Assert.True(!near && far);
 		TestGame.Do("wait 1.9");   // 10 hits in 2 s
@@ -79,13 +61,13 @@ public class WeaponTests
 
 	[Fact]
 	public void ShieldHealthMiniShipsAndStarsWork() {
-		start(GameType.Evolution, 1, 0, "up2=1");   // shield 5 x 1.5; hits count half on easy
+		TestGame.StartLevel(GameType.Evolution, 1, 0, "up2=1");   // shield 5 x 1.5; hits count half on easy
 		aside();
 		TestGame.Do("wait 2");
 		pick("bonusShield");
 		shoot(6, 50);
 		Assert.Equal(0.6f, gauge("ShieldBar"), 3);
-		put("Enemy01", ship().transform.position.x, ship().transform.position.y+60);   // a ram of 3
+		TestGame.Put("Enemy01", TestGame.Ship().transform.position.x, TestGame.Ship().transform.position.y+60);   // a ram of 3
 		TestGame.Do("wait 0.3");
 		Assert.Equal(0.4f, gauge("ShieldBar"), 3);
 		Assert.Equal(1, gauge("LifeBar"), 3);
@@ -94,7 +76,7 @@ public class WeaponTests
 		Assert.Equal(1, gauge("ShieldBar"), 3);
 		shoot(20, 50);
 		Assert.Equal(0, gauge("ShieldBar"), 3);
-		Assert.False(ship().GetComponent<ShipScript>().shieldIsActive);
+		Assert.False(TestGame.Ship().GetComponent<ShipScript>().shieldIsActive);
 		shoot(12);
 		Assert.Equal(0.4f, gauge("LifeBar"), 3);
 		pick("BonusHealth");   // half the life on easy
@@ -111,9 +93,9 @@ public class WeaponTests
 
 	[Fact]
 	public void TheBombHurtsEveryEnemyWaitsItsRateAndTurnsOffAtZero() {
-		start(GameType.Evolution, 1, 0, "up0=1");
+		TestGame.StartLevel(GameType.Evolution, 1, 0, "up0=1");
 		Assert.True(TestGame.Has("[text] NbBomb: X2"));
-		GameObject small=put("Enemy01", 100, 600), gunship=put("Enemy02", 200, 700), heavy=put("Enemy04", 560, 800);
+		GameObject small=TestGame.Put("Enemy01", 100, 600), gunship=TestGame.Put("Enemy02", 200, 700), heavy=TestGame.Put("Enemy04", 560, 800);
 		TestGame.Do("tap Bomb", "wait 0.1");   // 10 to each
 		Assert.True(!small && !gunship && heavy);
 		Assert.True(TestGame.Has("[text] NbBomb: X1") && TestGame.Has("[sound] Explosion"));
@@ -139,7 +121,7 @@ public class WeaponTests
 
 	[Fact]
 	public void TheBossComesAfterTheWarningFiresItsBeamDropsBonusesAndItsDeathEndsTheLevel() {
-		start(GameType.Evolution, 5, 0, "up4=3", "up5=3", "up7=1");
+		TestGame.StartLevel(GameType.Evolution, 5, 0, "up4=3", "up5=3", "up7=1");
 		GameObject warning=waitFor("Warning(Clone)");
 		Assert.True(TestGame.Has("[text] WarningText: Warning!") && TestGame.Has("[sound] Warning"));
 		TestGame.Do("wait 1.1");
@@ -159,14 +141,14 @@ public class WeaponTests
 		bool hit=false;   // the impact on the ship as the boss goes over it
 		for(int i=0;i<300 && !hit;++i) {
 			TestGame.Do("wait 0.02");
-			hit=Mathf.Abs(Engine.FindActive("Impact").transform.position.y-ship().transform.position.y) < 40;
+			hit=Mathf.Abs(Engine.FindActive("Impact").transform.position.y-TestGame.Ship().transform.position.y) < 40;
 		}
 		Assert.True(hit);
 		TestGame.Do("wait "+(t0+9.85f-Time.fixedTime));
 		Assert.Empty(drops());
 		TestGame.Do("wait 0.2");
 		Assert.Single(drops());
-		put("LaserFire", boss.transform.position.x, boss.transform.position.y).GetComponent<LaserScript>().damage=1000;
+		TestGame.Put("LaserFire", boss.transform.position.x, boss.transform.position.y).GetComponent<LaserScript>().damage=1000;
 		TestGame.Do("wait 0.1");
 		Assert.True(!boss && !GameManagerScript.Instance.bossIsActive);
 		TestGame.Do("wait 25");
@@ -179,7 +161,7 @@ public class WeaponTests
 		TestGame.Boot();
 		PlayerPrefs.SetInt("noFirstLaunch", 1);
 		TestGame.Do("wait 4", "tap Survival", "wait 5");
-		GameObject first=ship();
+		GameObject first=TestGame.Ship();
 		int score=0, stars=0;
 		for(int i=0;i<50 && ManagerScript.Instance.level==1;++i) {
 			score=GameManagerScript.Instance.Score;
@@ -188,7 +170,7 @@ public class WeaponTests
 		}
 		Assert.True(TestGame.Has("[native] track /game/Survival/easy/2/next"));
 		Assert.False(TestGame.Has("[text] StageClear"));
-		Assert.Same(first, ship());
+		Assert.Same(first, TestGame.Ship());
 		Assert.True(score > 0 && stars > 0 && GameManagerScript.Instance.Score >= score && GameManagerScript.Instance.nbStar >= stars);
 		shoot(30);
 		TestGame.Do("wait 4.5");
@@ -201,7 +183,7 @@ public class WeaponTests
 
 	[Fact]
 	public void BoughtUpgradesShowInTheGame() {
-		start(GameType.Evolution, 1, 0, "up0=2", "up2=3", "up4=2", "up7=1", "up8=2");
+		TestGame.StartLevel(GameType.Evolution, 1, 0, "up0=2", "up2=3", "up4=2", "up7=1", "up8=2");
 		Assert.True(TestGame.Has("[text] NbBomb: X3") && TestGame.Has("[text] NbLife: X3"));
 		Assert.Equal(0.82f, Engine.FindActive("LifeFrame").transform.localScale.x, 3);
 		aside();
@@ -227,7 +209,7 @@ public class WeaponTests
 	[InlineData("up1=1,up7=1", "BonusArc,bonusFire", "0,-1,-1,-1")]
 	[InlineData("up0=0", "BonusArc,bonusMissile,BonusBigLaser", "0,-1,-1,-1")]
 	public void APickupRisesToItsLimitAndExcludesTheOthers(string ups, string bonuses, string expected) {
-		start(GameType.Evolution, 1, 0, ups.Split(','));
+		TestGame.StartLevel(GameType.Evolution, 1, 0, ups.Split(','));
 		foreach(string bonus in bonuses.Split(','))
 			pick(bonus);
 		Assert.Equal(expected, levels());
@@ -235,7 +217,7 @@ public class WeaponTests
 
 	[Fact]
 	public void ADeathTakesEachWeaponOneLevelDownAndFallsBackOnTheFire() {
-		start(GameType.Evolution, 1, 0, "up1=2", "up3=1", "up6=2", "up8=1");
+		TestGame.StartLevel(GameType.Evolution, 1, 0, "up1=2", "up3=1", "up6=2", "up8=1");
 		pick("BonusArc", 2);
 		pick("bonusMissile");
 		TestGame.Do("wait 3");
@@ -251,7 +233,7 @@ public class WeaponTests
 
 	[Fact]
 	public void TwoHitsInOneStepCostOneLife() {
-		start(GameType.Evolution, 1, 0);
+		TestGame.StartLevel(GameType.Evolution, 1, 0);
 		TestGame.Do("wait 3");
 		laser(30);
 		shoot(30);
@@ -260,7 +242,7 @@ public class WeaponTests
 		laser(30);
 		shoot(30);
 		TestGame.Do("wait 2");
-		Assert.Null(ship());
+		Assert.Null(TestGame.Ship());
 		Assert.Equal(0, Engine.Errors);
 	}
 
@@ -270,7 +252,7 @@ public class WeaponTests
 	[InlineData("up7=1", "BonusHealth,BonusMini,bonusFire,bonusShield")]
 	[InlineData("up1=1,up3=1,up6=1,up7=1", "BonusArc,BonusBigLaser,BonusHealth,BonusMini,bonusFire,bonusMissile,bonusShield")]
 	public void TheBossDropsOnlyBonusesOfBoughtWeapons(string ups, string pool) {
-		start(GameType.Evolution, 5, 0, ups.Split(','));
+		TestGame.StartLevel(GameType.Evolution, 5, 0, ups.Split(','));
 		waitFor("Boss0(Clone)");
 		GameManagerScript.Instance.timeBossBonus=0.02f;
 		TestGame.Do("wait 2");
@@ -280,12 +262,12 @@ public class WeaponTests
 	// The ship flown into the boss: its beam starts inside the shield, so its ray meets the ship first.
 	[Fact]
 	public void TheBossBeamStartingInsideTheShieldHitsTheShield() {
-		start(GameType.Evolution, 5, 0, "up2=3");
+		TestGame.StartLevel(GameType.Evolution, 5, 0, "up2=3");
 		waitFor("Boss0(Clone)");
 		pick("bonusShield");
 		TestGame.Do("wait 3.5");
 		Transform beam=Engine.FindActive("BossLaser").transform;
-		ship().transform.position=beam.position-new Vector3(0, 40, 0);
+		TestGame.Ship().transform.position=beam.position-new Vector3(0, 40, 0);
 		TestGame.Do("wait 0.3");
 		Assert.True(gauge("ShieldBar") < 1);
 		Assert.Equal(1, gauge("LifeBar"), 3);
@@ -294,7 +276,7 @@ public class WeaponTests
 
 	[Fact]
 	public void SurvivalWrapsToLevel0OnTheNextDifficultyUpToHard() {
-		start(GameType.Survival, 10, 1);
+		TestGame.StartLevel(GameType.Survival, 10, 1);
 		GameManagerScript.Instance.nextLevel(false);
 		Assert.True(TestGame.Has("[native] track /game/Survival/hard/0/next"));
 		ManagerScript.Instance.level=10;
