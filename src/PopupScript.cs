@@ -144,7 +144,9 @@ public class PopupScript : MonoBehaviour {
 			okTxt.active=false;
 			
 			tk2dYesTxt.text = txtYes;
+			tk2dYesTxt.Commit();
 			tk2dNoTxt.text = txtNo;
+			tk2dNoTxt.Commit();
 		}
 		else
 		{

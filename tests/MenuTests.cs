@@ -33,7 +33,7 @@ public class MenuTests
 		Assert.True(TestGame.Has("showMoreGames") && TestGame.Has("showNews"));
 		Assert.True(TestGame.Has("[text] PopupText: Survival"));
 		TestGame.Do("tap Ok", "wait 0.1", "back", "wait 0.1");
-		Assert.True(TestGame.Has("[text] PopupTitle: Quit the game?"));
+		Assert.True(TestGame.Has("[text] PopupTitle: Quit the game?") && TestGame.Has("[text] YesText: Yes") && TestGame.Has("[text] NoText: No"));
 		TestGame.Do("tap No", "wait 0.1");
 		Assert.Null(find("No"));
 		TestGame.Do("back", "wait 0.1", "tap Yes");
