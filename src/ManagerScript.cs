@@ -173,8 +173,8 @@ public class ManagerScript:MonoBehaviour {
 		timePlayed+=time;
 		PlayerPrefs.SetInt("timePlayed",timePlayed);
 		PluginScript.Instance.saveIntForCloud("timePlayed",timePlayed);
-		// The threshold scales with the amount passed in. For example, with time=1 it is 72000.
-		if(timePlayed>=time*60*60*20){
+		// The threshold is 20 hours of play, 72000 s.
+		if(timePlayed>=60*60*20){
 			this.winSuccess(AchievementType.TimePlayed,100);	
 		}
 		else{

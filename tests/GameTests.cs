@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -140,7 +141,9 @@ public class GameTests
 
 	[Fact]
 	public void ClearingLevel1ShowsStageClearSavesTheProgressAndNextGoesOn() {
-		TestGame.Boot();
+		File.Delete("cloud.txt");
+		File.WriteAllText("playerprefs.txt", "timePlayed=71990\n");   // 10 s short of 20 hours
+		TestGame.Boot(640, 960, false);
 		startLevel1();
 		TestGame.Do("wait 36");
 		Assert.True(TestGame.Has("[text] StageClear: Stage clear"));
@@ -153,6 +156,7 @@ public class GameTests
 		Assert.Equal(stars, PlayerPrefs.GetInt("nbStar"));
 		Assert.True(TestGame.Has("[native] saveIntForCloud levelMax 2"));
 		Assert.True(TestGame.Has("[native] submitAchievement ach.UnlockSurvival 100"));
+		Assert.True(TestGame.Has("[native] submitAchievement ach.TimePlayed 100"));
 		TestGame.Do("tap Next", "wait 5");
 		Assert.Equal(2, ManagerScript.Instance.level);
 		Assert.NotNull(TestGame.Ship());
