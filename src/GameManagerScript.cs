@@ -400,6 +400,7 @@ public class GameManagerScript : MonoBehaviour
 		PluginScript.Instance.track(stringLevelTracker()+"/restart");
 		
 		verifEnd = 0;
+		bossIsActive = false;
 		
 		nbBomb = 1 + PlayerPrefs.GetInt("up"+0,0);
 		nbLife = 2 + PlayerPrefs.GetInt("up"+8,0);

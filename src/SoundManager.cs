@@ -88,8 +88,7 @@ public class SoundManager : MonoBehaviour {
 		if (!ConfigManager.Instance.Sound || noSound)	// if mute, do not execute this call
 			return;
 		if (fade > 0) {
-			// stopMusic does not reset timeCur, so a fade-out started after another fade may
-			// finish early.
+			timeCur = 0;
 			fadeStop = true;
 			timeFade = fade;
 		} else if (listAudio [0].clip != null) {

@@ -148,6 +148,26 @@ public class WeaponTests
 		Assert.Empty(drops());
 		TestGame.Do("wait 0.2");
 		Assert.Single(drops());
+		for(int i=0;i<20 && !TestGame.Has("Game over");++i) {   // lost while the boss lives
+			if(TestGame.Ship())
+				laser(1000);
+			TestGame.Do("wait 0.5");
+		}
+		TestGame.Do("tap Retry");
+		bool dropped=false;   // none in the replayed level's first 7 s, before its own bonuses
+		for(int i=0;i<35;++i) {
+			TestGame.Do("wait 0.2");
+			dropped|=drops().Length > 0;
+		}
+		Assert.False(dropped);
+		TestGame.Put("LaserFire", boss.transform.position.x, boss.transform.position.y).GetComponent<LaserScript>().damage=1000;
+		TestGame.Do("wait 0.1");
+		Assert.True(!boss && !GameManagerScript.Instance.bossIsActive);
+		waitFor("Warning(Clone)");   // a second fade-out, after the boss music's fade-in, takes its 2 s too
+		TestGame.Do("wait 0.1");
+		Assert.True(SoundManager.Instance.listAudio[0].volume > 0.9f);
+		boss=waitFor("Boss0(Clone)");
+		TestGame.Do("wait 2");
 		TestGame.Put("LaserFire", boss.transform.position.x, boss.transform.position.y).GetComponent<LaserScript>().damage=1000;
 		TestGame.Do("wait 0.1");
 		Assert.True(!boss && !GameManagerScript.Instance.bossIsActive);
