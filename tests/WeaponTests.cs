@@ -119,6 +119,13 @@ public class WeaponTests
 		return Engine.FindActive(name);
 	}
 
+	// A player shot that kills the boss; its death turns off the boss bonuses.
+	static void kill(GameObject boss) {
+		TestGame.Put("LaserFire", boss.transform.position.x, boss.transform.position.y).GetComponent<LaserScript>().damage=1000;
+		TestGame.Do("wait 0.1");
+		Assert.True(!boss && !GameManagerScript.Instance.bossIsActive);
+	}
+
 	[Fact]
 	public void TheBossComesAfterTheWarningFiresItsBeamDropsBonusesAndItsDeathEndsTheLevel() {
 		TestGame.StartLevel(GameType.Evolution, 5, 0, "up4=3", "up5=3", "up7=1");
@@ -160,17 +167,13 @@ public class WeaponTests
 			dropped|=drops().Length > 0;
 		}
 		Assert.False(dropped);
-		TestGame.Put("LaserFire", boss.transform.position.x, boss.transform.position.y).GetComponent<LaserScript>().damage=1000;
-		TestGame.Do("wait 0.1");
-		Assert.True(!boss && !GameManagerScript.Instance.bossIsActive);
+		kill(boss);
 		waitFor("Warning(Clone)");   // a second fade-out, after the boss music's fade-in, takes its 2 s too
 		TestGame.Do("wait 0.1");
 		Assert.True(SoundManager.Instance.listAudio[0].volume > 0.9f);
 		boss=waitFor("Boss0(Clone)");
 		TestGame.Do("wait 2");
-		TestGame.Put("LaserFire", boss.transform.position.x, boss.transform.position.y).GetComponent<LaserScript>().damage=1000;
-		TestGame.Do("wait 0.1");
-		Assert.True(!boss && !GameManagerScript.Instance.bossIsActive);
+		kill(boss);
 		TestGame.Do("wait 25");
 		Assert.True(TestGame.Has("[text] StageClear: Stage clear"));
 		Assert.Equal(0, Engine.Errors);
