@@ -209,13 +209,14 @@ public class DrarevioStoreScript : MonoBehaviour
                 }
             }
         }
-        else
+    }
+
+    public void Update()
+    {
+        if(!isMoving && isIn)
         {
-            if(isIn)
-            {
-                if (Input.GetKeyDown (KeyCode.Escape))
-                    onBack(null);
-            }
+            if (Input.GetKeyDown (KeyCode.Escape))
+                onBack(null);
         }
     }
 

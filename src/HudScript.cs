@@ -345,7 +345,11 @@ public class HudScript : MonoBehaviour
             }
             lifeShieldBar.transform.localScale = new Vector3(percentLifeShield, 1, 1);
         }
-        if (Input.GetKeyDown (KeyCode.Escape))
+    }
+
+    void Update()
+    {
+        if (!GameManagerScript.Instance.pause && Input.GetKeyDown (KeyCode.Escape))
             onPause(null);
     }
 

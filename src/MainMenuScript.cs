@@ -223,11 +223,6 @@ public class MainMenuScript : MonoBehaviour {
 				if(isIn)this.enableBtn();
 			}
 		}
-		else if(!menuScript.popupIsVisible() && isIn && Input.GetKeyDown(KeyCode.Escape)){
-			isQuitting=true;
-			menuScript.showPopup(TextManager.GetText("QuitGame"),string.Empty,true,TextManager.GetText("Yes"),TextManager.GetText("No"),true);
-			this.disableBtn();
-		}
 		if(align>=0){
 			if(align==0){
 				float mulX=10f;
@@ -270,6 +265,13 @@ public class MainMenuScript : MonoBehaviour {
 				}
 			}
 			align--;
+		}
+	}
+	public void Update(){
+		if(!isMoving && !menuScript.popupIsVisible() && isIn && Input.GetKeyDown(KeyCode.Escape)){
+			isQuitting=true;
+			menuScript.showPopup(TextManager.GetText("QuitGame"),string.Empty,true,TextManager.GetText("Yes"),TextManager.GetText("No"),true);
+			this.disableBtn();
 		}
 	}
 	}

@@ -98,7 +98,9 @@ public class OptionsScript : MonoBehaviour {
 				}
 			}
 		}
-		else if(!menuScript.popupIsVisible() && isIn && Input.GetKeyDown(KeyCode.Escape)){
+	}
+	public void Update(){
+		if(!isMoving && !menuScript.popupIsVisible() && isIn && Input.GetKeyDown(KeyCode.Escape)){
 			this.onBack(null);
 		}
 	}

@@ -37,7 +37,7 @@ public class PauseScript : MonoBehaviour {
 		PluginScript.Instance.showMoreGames();
 	}
 	
-	void FixedUpdate(){
+	void Update(){
 		if(Input.GetKeyDown(KeyCode.Escape)){
 			this.onResume(null);	
 		}
