@@ -39,6 +39,7 @@ public class PopupScript : MonoBehaviour {
 		gameObject.SetActiveRecursively(false);
 		tk2dYesTxt = yesTxt.GetComponent<tk2dTextMesh>();
 		tk2dNoTxt = noTxt.GetComponent<tk2dTextMesh>();		
+		noHide = false;
 	}
 	
 	void Start () {
@@ -46,7 +47,6 @@ public class PopupScript : MonoBehaviour {
 		yesBtn.ButtonPressedEvent += new tk2dButton.ButtonHandlerDelegate( onYes ); 
         noBtn.ButtonPressedEvent += new tk2dButton.ButtonHandlerDelegate( onNo ); 
 		okBtn.ButtonPressedEvent += new tk2dButton.ButtonHandlerDelegate( onOk ); 
-		noHide = false;
 	}
 	/// <summary>
 	/// Word-wraps txt by inserting newlines, counting every character as sizeChar wide and breaking
@@ -283,7 +283,7 @@ public class PopupScript : MonoBehaviour {
 	/// Escape behaves like OK in single-button mode, or like No in Yes/No mode, which always closes
 	/// the popup.
 	/// </summary>
-	void FixedUpdate()
+	void Update()
 	{
 		if( Input.GetKeyDown(  KeyCode.Escape) )
 		{		

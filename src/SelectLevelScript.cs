@@ -303,12 +303,6 @@ public class SelectLevelScript : MonoBehaviour {
 			return;
 		}
 		
-		// Escape is the Android back key; it only counts when no popup is open and the screen is
-		// visible.
-		if(!menuScript.popupIsVisible() && isInMenu && Input.GetKeyDown(KeyCode.Escape)) {
-			onBack(null);
-		}
-		
 		// While the tutorial popup is pending, swiping and tapping do nothing.
 		if(tutoSelectLevel)
 			return;
@@ -386,15 +380,15 @@ public class SelectLevelScript : MonoBehaviour {
 				lastTimeTouch = -1;
 			}
 			
-			lastPressed = false;
-			
 			// Clear the buffer once per release so an old drag doesn't add to the next one.
-			if(idBuffer > 0) {
+			if(lastPressed) {
 				for(int i=0; i<8; ++i)
 					bufferLength[i] = 0;
 				
 				idBuffer = 0;
 			}
+			
+			lastPressed = false;
 			
 			if(!isMoving) {
 				if(Mathf.Abs(speed) < 0.05 * ConfigManager.Instance.MulScale.x) {
@@ -430,6 +424,14 @@ public class SelectLevelScript : MonoBehaviour {
 				listBGLevel.transform.localPosition = new Vector3(0, listBGLevel.transform.localPosition.y, listBGLevel.transform.localPosition.z);
 				changeDiod(0);
 			}
+		}
+	}
+	
+	void Update () {
+		// Escape is the Android back key; it only counts when no popup is open and the screen is
+		// visible and still.
+		if(!isMovingMenu && !menuScript.popupIsVisible() && isInMenu && Input.GetKeyDown(KeyCode.Escape)) {
+			onBack(null);
 		}
 	}
 	
@@ -618,5 +620,7 @@ public class SelectLevelScript : MonoBehaviour {
 		foreach(tk2dButton btn in btns) {
 			btn.enabled = true;
 		}
+		// Locks the current level's diode, Start and difficulties again as they stand.
+		changeDiod(level);
 	}
 }

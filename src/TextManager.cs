@@ -104,6 +104,9 @@ public class TextManager : MonoBehaviour {
 				nextKey = null;
 			}
 		}
+		// The last pair is stored too when no blank line follows it.
+		if (nextKey != null && nextText != null)
+			textTable.Add(nextKey, nextText);
 		reader.Close();
 		return true;
 	}

@@ -168,8 +168,12 @@ public class UpgradeMenuScript : MonoBehaviour {
 	private void onHelp(tk2dButton btn){
 		PluginScript.Instance.track("/menu/upgrade/help");
 		menuScript.playSndBtn();
-		// A press during idle or fade-out restarts the fade-in. A press during the hold resets its
-		// timer, which extends the display by another timeShowHelp.
+		// A press during idle or fade-out restarts the fade-in, from the alpha the fade-out has
+		// reached. A press during the hold resets its timer, which extends the display by another
+		// timeShowHelp.
+		if (stateHelp == 2){
+			timeHelp = timeFadeHelp - timeHelp;
+		}
 		if (stateHelp == -1 || stateHelp == 2){
 			stateHelp = 0;
 		}
@@ -426,13 +430,6 @@ public class UpgradeMenuScript : MonoBehaviour {
 					}
 				}
 			}
-		}else{
-			// Back is handled only when the panel is resting on screen and no popup is open.
-			if (!menuScript.popupIsVisible() && isIn){
-				if (Input.GetKeyDown(KeyCode.Escape)){
-					onBack(null);
-				}
-			}
 		}
 		
 		if (stateHelp >= 0){
@@ -475,6 +472,15 @@ public class UpgradeMenuScript : MonoBehaviour {
 					listUpTitle[i].Commit();
 				}
 				break;
+			}
+		}
+	}
+	
+	public void Update () {
+		// Back is handled only when the panel is resting on screen and no popup is open.
+		if (!isMoving && !menuScript.popupIsVisible() && isIn){
+			if (Input.GetKeyDown(KeyCode.Escape)){
+				onBack(null);
 			}
 		}
 	}

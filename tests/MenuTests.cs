@@ -39,6 +39,9 @@ public class MenuTests
 		TestGame.Do("back", "wait 0.1", "tap Yes");
 		Assert.True(Engine.QuitAsked);
 		Assert.Equal(0, Engine.Errors);
+		start();   // the quit popup, the first popup of this start, stays up while the game quits
+		TestGame.Do("back", "wait 0.1", "tap Yes");
+		Assert.True(Engine.QuitAsked && find("Yes") != null);
 	}
 
 	[Fact]
@@ -128,8 +131,11 @@ public class MenuTests
 
 	[Fact]
 	public void LockedLevelsAndDifficulties() {
-		shop("levelMax", 2, "diff1", 0, "tutoSelectLevel", 0);
-		TestGame.Do("tap Next", "wait 2", "tap 2", "tap Hard", "tap 5", "tap Start");
+		shop("levelMax", 2, "diff1", 0, "tutoSelectLevel", 0, "lastLevel", 1);
+		TestGame.Do("tap Next");
+		while(find("SelectLevel").transform.localPosition.y != 0)   // locked from the frame the screen comes to rest
+			TestGame.Do("wait 0.02");
+		TestGame.Do("tap Hard", "tap 5", "tap Start");
 		Assert.True(TestGame.Has("[tap] Hard is not enabled"));
 		Assert.True(TestGame.Has("[tap] Start is not enabled"));
 		Assert.False(find("Start").renderer.enabled);
@@ -204,5 +210,10 @@ public class MenuTests
 		}
 		Assert.True(TextManager.LoadLanguage("string-fr"));
 		Assert.Equal("Boutique d'étoiles", TextManager.GetText("StarStore"));
+		string last=Path.Combine(AppContext.BaseDirectory, "Resources/Languages/string-last.txt");   // no blank line at its end
+		File.WriteAllText(last, "msgid \"Pause\"\nmsgstr \"Halte\"\n\nmsgid \"Warning\"\nmsgstr \"Alerte\"");
+		Assert.True(TextManager.LoadLanguage("string-last"));
+		File.Delete(last);
+		Assert.Equal("Alerte", TextManager.GetText("Warning"));
 	}
 }
