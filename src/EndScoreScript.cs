@@ -90,9 +90,12 @@ public class EndScoreScript : MonoBehaviour {
 			if (ManagerScript.Instance.level+1 <= ManagerScript.Instance.levelMax) {
 				int lastMaxLevel=PlayerPrefs.GetInt("lastLevel", 0);
 				
-				PlayerPrefs.SetInt("lastLevel", lastMaxLevel+1);
-				
-				PluginScript.Instance.saveIntForCloud("lastLevel", lastMaxLevel+1);
+				// lastLevel advances by one only when the won level is past it, as in onNext.
+				if (ManagerScript.Instance.level > lastMaxLevel) {
+					PlayerPrefs.SetInt("lastLevel", lastMaxLevel+1);
+					
+					PluginScript.Instance.saveIntForCloud("lastLevel", lastMaxLevel+1);
+				}
 			}
 			
 			if (ManagerScript.Instance.level >= ManagerScript.Instance.levelMax) {
@@ -145,8 +148,8 @@ public class EndScoreScript : MonoBehaviour {
 		PlayerPrefs.SetInt("nbStar", nbStar);
 		PluginScript.Instance.saveIntForCloud("nbStar",nbStar);
 		
-		// Counts the digits of score. The loop leaves 0 when score is not positive.
-		int width=0;
+		// Counts the digits of score. A score that is not positive counts as one digit.
+		int width=score > 0 ? 0 : 1;
 		if (score > 0) {
 			
 			for(int t=score;t > 0;) {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// Runs one match: loads the level XML into a time-sorted spawn list, spawns from it each fixed
@@ -265,19 +266,19 @@ public class GameManagerScript : MonoBehaviour
 		{
 			obj = new ObjectInfo();
 			
-			// A missing type, id, time, x, y, rate or nb attribute throws here. Parsing uses the
-			// current culture.
+			// A missing type, id, time, x, y, rate or nb attribute throws here. Decimals are read
+			// with a point, as the files are written, whatever the device's language.
 			obj.type = node.Attributes["type"].Value; 
 			
 			obj.id = node.Attributes["id"].Value;
-			obj.time = float.Parse(node.Attributes["time"].Value);
+			obj.time = float.Parse(node.Attributes["time"].Value, CultureInfo.InvariantCulture);
 			
 			
 			obj.pos = new Vector3(ConfigManager.Instance.MulScale.x*int.Parse(node.Attributes["x"].Value),
 				ConfigManager.Instance.MulScale.y*int.Parse(node.Attributes["y"].Value)
 				,-2);
 			
-			obj.rate = float.Parse(node.Attributes["rate"].Value);
+			obj.rate = float.Parse(node.Attributes["rate"].Value, CultureInfo.InvariantCulture);
 			obj.nb = int.Parse(node.Attributes["nb"].Value);
 			
 			// nbEasy, nbMedium or nbHard, when present, overrides nb for the current difficulty.
@@ -507,8 +508,8 @@ public class GameManagerScript : MonoBehaviour
 			case "sin" :
 				SinAction sin = new SinAction();
 				sin.endPos = new Vector2(ConfigManager.Instance.MulScale.x*int.Parse(mvt.Attributes["endX"].Value),ConfigManager.Instance.MulScale.y*int.Parse(mvt.Attributes["endY"].Value));
-				sin.sinAmpl = ConfigManager.Instance.MulScale.x*float.Parse(mvt.Attributes["sinAmpl"].Value);
-				sin.sinOsci = float.Parse(mvt.Attributes["sinOsci"].Value);
+				sin.sinAmpl = ConfigManager.Instance.MulScale.x*float.Parse(mvt.Attributes["sinAmpl"].Value, CultureInfo.InvariantCulture);
+				sin.sinOsci = float.Parse(mvt.Attributes["sinOsci"].Value, CultureInfo.InvariantCulture);
 				
 				listMvt.Add(sin);
 				break;
@@ -537,9 +538,9 @@ public class GameManagerScript : MonoBehaviour
 			case "rot" :
 				
 				RotAction rotation = new RotAction();
-				rotation.angle = float.Parse(mvt.Attributes["angle"].Value);
-				rotation.center = new Vector2(ConfigManager.Instance.MulScale.x*float.Parse(mvt.Attributes["centerX"].Value),ConfigManager.Instance.MulScale.y*float.Parse(mvt.Attributes["centerY"].Value));
-				rotation.trans = float.Parse(mvt.Attributes["trans"].Value);
+				rotation.angle = float.Parse(mvt.Attributes["angle"].Value, CultureInfo.InvariantCulture);
+				rotation.center = new Vector2(ConfigManager.Instance.MulScale.x*float.Parse(mvt.Attributes["centerX"].Value, CultureInfo.InvariantCulture),ConfigManager.Instance.MulScale.y*float.Parse(mvt.Attributes["centerY"].Value, CultureInfo.InvariantCulture));
+				rotation.trans = float.Parse(mvt.Attributes["trans"].Value, CultureInfo.InvariantCulture);
 				
 				listMvt.Add(rotation);
 				break ;

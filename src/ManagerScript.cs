@@ -133,16 +133,17 @@ public class ManagerScript:MonoBehaviour {
 		totalScore+=score;
 		PlayerPrefs.SetInt("totalScore",totalScore);
 		PluginScript.Instance.saveIntForCloud("totalScore",totalScore);
+		// Every tier reached is checked, so one big score crossing two tiers unlocks both.
 		if(totalScore>=2000000){
 			this.winSuccess(AchievementType.GetTotalScore4,100);	
 		}
-		else if(totalScore>=200000){
+		if(totalScore>=200000){
 			this.winSuccess(AchievementType.GetTotalScore3,100);	
 		}
-		else if(totalScore>=20000){
+		if(totalScore>=20000){
 			this.winSuccess(AchievementType.GetTotalScore2,100);	
 		}
-		else if(totalScore>=2000){
+		if(totalScore>=2000){
 			this.winSuccess(AchievementType.GetTotalScore1,100);	
 		}
 		else{

@@ -54,7 +54,8 @@ public class SoundManager : MonoBehaviour {
 		if (!ConfigManager.Instance.Sound || noSound)	// if mute, do not execute this call
 			return;
 		// Exact zero means start at full volume; any other value starts silent and fades in
-		// through FixedUpdate.
+		// through FixedUpdate. A fade-out still running is dropped, so it does not stop this music.
+		fadeStop = false;
 		if (fade == 0){	//no fade
 			listAudio [0].volume = 1;
 			listAudio [0].clip = listSound[(int)clip];
@@ -89,6 +90,7 @@ public class SoundManager : MonoBehaviour {
 			return;
 		if (fade > 0) {
 			timeCur = 0;
+			fadePlay = false;
 			fadeStop = true;
 			timeFade = fade;
 		} else if (listAudio [0].clip != null) {

@@ -38,17 +38,16 @@ public class TutoBigLaserScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// This advances with fixedDeltaTime inside Update, so the speed is tied to the fixed step,
-		// not the frame rate. At 3 per second the shader's _dt wraps from 1 to 0 about three times
-		// a second.
-		dtEffect += speedEffect * Time.fixedDeltaTime;
+		// This advances with the frame's deltaTime. At 3 per second the shader's _dt wraps from 1
+		// to 0 about three times a second.
+		dtEffect += speedEffect * Time.deltaTime;
 		if (dtEffect >= 1){
 			dtEffect -= 1.0f;
 		}
 		
 		bigLaser.renderer.material.SetFloat("_dt",dtEffect);
 		
-		dtEffectStorm += Time.fixedDeltaTime;
+		dtEffectStorm += Time.deltaTime;
 		if (dtEffectStorm > timeEffectStorm){
 			dtEffectStorm -= timeEffectStorm;
 		}

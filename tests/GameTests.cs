@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -211,5 +212,19 @@ public class GameTests
 		TestGame.StartLevel(GameType.Evolution, 1, 0);   // level 1's last wave has nbEasy 0: six of its seven objects come
 		TestGame.Do("wait 22");
 		Assert.Equal(6, Engine.Lines.Count(l => l.StartsWith("[log] Time :")));
+	}
+
+	// A phone set to French writes 0,8; the levels' 0.8 still reads.
+	[Fact]
+	public void TheLevelReaderReadsDecimalPointsInAnyLanguage() {
+		TestGame.StartLevel(GameType.Evolution, 1, 0);
+		CultureInfo.CurrentCulture=new CultureInfo("fr-FR");
+		try {
+			TransManager.Instance.LoadScene("LoadingScene", true);
+			TestGame.Do("wait 5");
+			Assert.Equal(0, Engine.Errors);
+		} finally {
+			CultureInfo.CurrentCulture=CultureInfo.InvariantCulture;
+		}
 	}
 }

@@ -179,6 +179,19 @@ public class WeaponTests
 		Assert.Equal(0, Engine.Errors);
 	}
 
+	// Lost while the warning fades the music out: the music that Retry starts plays on.
+	[Fact]
+	public void RetryDuringTheWarningsFadeOutKeepsTheMusic() {
+		TestGame.StartLevel(GameType.Evolution, 5, 0);
+		TestGame.Do("wait 3");
+		shoot(1000);
+		waitFor("Warning(Clone)");
+		shoot(1000);
+		TestGame.Do("tap Retry", "wait 2.5");
+		Assert.Equal(1, SoundManager.Instance.listAudio[0].volume);
+		Assert.Equal(0, Engine.Errors);
+	}
+
 	[Fact]
 	public void SurvivalGoesOnWithoutAStopAndSendsTheScoreAtGameOver() {
 		TestGame.Boot();
