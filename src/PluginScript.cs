@@ -143,6 +143,7 @@ public class PluginScript : MonoBehaviour
 			args[1].i = (int)adType;
 			args[2].i = (int)adPos;
 		CallAppStaticVoidMethod("initPub2", "(Ljava/lang/String;II)V", args);	
+		AndroidJNI.DeleteLocalRef(args[0].l);
 	
 		
 	}
@@ -177,6 +178,7 @@ public class PluginScript : MonoBehaviour
 		jvalue[] args = new jvalue[1];
 		args[0].l = AndroidJNI.NewStringUTF(idTracker);
 		CallAppStaticVoidMethod("initTracker", "(Ljava/lang/String;)V", args);		
+		AndroidJNI.DeleteLocalRef(args[0].l);
 		
 	}
 	
@@ -186,6 +188,7 @@ public class PluginScript : MonoBehaviour
 		jvalue[] args = new jvalue[1];
 		args[0].l = AndroidJNI.NewStringUTF(track);
 		CallAppStaticVoidMethod("track", "(Ljava/lang/String;)V", args);				
+		AndroidJNI.DeleteLocalRef(args[0].l);
 		
 	}
 	
@@ -205,6 +208,7 @@ public class PluginScript : MonoBehaviour
 		args[0].l = AndroidJNI.NewStringUTF(idAchievement);
 		args[1].i = percent;
 		CallAppStaticVoidMethod("submitAchievement", "(Ljava/lang/String;I)V", args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
     }
 
     public void resetAchievement()
@@ -220,6 +224,7 @@ public class PluginScript : MonoBehaviour
 		args[0].l = AndroidJNI.NewStringUTF(idLeaderboard);
 		args[1].i = score;
 		CallAppStaticVoidMethod("submitScore", "(Ljava/lang/String;I)V", args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
     }
 	 
 
@@ -255,6 +260,7 @@ public class PluginScript : MonoBehaviour
 		jvalue[] args = new jvalue[1];
 		args[0].l = AndroidJNI.NewStringUTF(inAppIden);
 		CallAppStaticVoidMethod("addInApp", "(Ljava/lang/String;)V", args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
     }
 	
 	
@@ -273,6 +279,9 @@ public class PluginScript : MonoBehaviour
 		args[1].l = AndroidJNI.NewStringUTF(title);
 		args[2].l = AndroidJNI.NewStringUTF(desc);
 		CallAppStaticVoidMethod("showBuyFeature", "(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V", args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
+		AndroidJNI.DeleteLocalRef(args[1].l);
+		AndroidJNI.DeleteLocalRef(args[2].l);
 	}
 	
     public void restorePurchases()
@@ -288,6 +297,7 @@ public class PluginScript : MonoBehaviour
 		jvalue[] args = new jvalue[1];
 		args[0].l = AndroidJNI.NewStringUTF(msg);
 		CallAppStaticVoidMethod("share", "(Ljava/lang/String;)V", args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
 		
 	}
 	
@@ -303,6 +313,7 @@ public class PluginScript : MonoBehaviour
 		args[0].l = AndroidJNI.NewStringUTF(key);
 		args[1].z = val;
 		CallAppStaticVoidMethod("saveBoolForCloud", "(Ljava/lang/String;Z)V", args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
 	}
 	
 	public void saveIntForCloud( string key, int val ){
@@ -311,6 +322,7 @@ public class PluginScript : MonoBehaviour
 		args[0].l = AndroidJNI.NewStringUTF(key);
 		args[1].i = val;
 		CallAppStaticVoidMethod("saveIntForCloud", "(Ljava/lang/String;I)V", args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
 	}
 	
 	public void saveStringForCloud( string key, string val ){
@@ -319,6 +331,8 @@ public class PluginScript : MonoBehaviour
 		args[0].l = AndroidJNI.NewStringUTF(key);
 		args[1].l = AndroidJNI.NewStringUTF(val);
 		CallAppStaticVoidMethod("saveStringForCloud", "(Ljava/lang/String;Ljava/lang/String;)V", args);
+		AndroidJNI.DeleteLocalRef(args[0].l);
+		AndroidJNI.DeleteLocalRef(args[1].l);
 	}
 	
 	
@@ -385,6 +399,9 @@ public class PluginScript : MonoBehaviour
 		 AndroidJNI.CallStaticVoidMethod(clazz, method_id, new jvalue[0]);
 		else
 		 AndroidJNI.CallStaticVoidMethod(clazz, method_id, args );
+		
+		// FindClass gives a local reference, freed here as the callers free their strings.
+		AndroidJNI.DeleteLocalRef(clazz);
 		
 	}
 }

@@ -24,6 +24,8 @@ public class SplashTests
 		Assert.Equal(0, fading.color.a);
 		Assert.True(ConfigManager.Instance && ManagerScript.Instance && SoundManager.Instance && TransManager.Instance);
 		Assert.True(PluginScript.Instance == plugin && plugin);
+		for(int i = 0; i < 600; ++i)   // each call frees its references: the VM holds 512 at once
+			plugin.track("/menu/options");
 		Assert.Equal(0, Engine.Errors);
 	}
 

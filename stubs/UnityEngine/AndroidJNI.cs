@@ -1,5 +1,7 @@
 // Stand-in for Unity's JNI bridge: classes, methods and strings are handles into tables; a static call reads its
 // arguments by the JNI signature and hands them to the C# class of stubs/Android named like the Java class.
+// Classes and strings are local references: each stays until DeleteLocalRef, and past 512 at once the VM
+// aborts, as Android's does.
 using System;
 using System.Collections.Generic;
 
@@ -14,17 +16,30 @@ namespace UnityEngine
 
 	public static class AndroidJNI
 	{
-		static List<Type> listClass=new List<Type>();
+		static List<object> listRef=new List<object>();
 		static List<string[]> listMethod=new List<string[]>();
-		static List<string> listString=new List<string>();
+		static int nbLocalRef;
 
 		static IntPtr add<T>(List<T> list, T value) {
 			list.Add(value);
 			return (IntPtr)list.Count;
 		}
 
+		static IntPtr newLocalRef(object value) {
+			if(++nbLocalRef>512)
+				throw new InvalidOperationException("JNI ERROR: local reference table overflow (max=512)");
+			return add(listRef, value);
+		}
+
+		public static void DeleteLocalRef(IntPtr obj) {
+			if(listRef[(int)obj-1]!=null) {
+				listRef[(int)obj-1]=null;
+				--nbLocalRef;
+			}
+		}
+
 		public static IntPtr FindClass(string name) {
-			return add(listClass, Type.GetType(name.Substring(name.LastIndexOf('/')+1)));
+			return newLocalRef(Type.GetType(name.Substring(name.LastIndexOf('/')+1)));
 		}
 
 		public static IntPtr GetStaticMethodID(IntPtr clazz, string name, string sig) {
@@ -32,7 +47,7 @@ namespace UnityEngine
 		}
 
 		public static IntPtr NewStringUTF(string bytes) {
-			return add(listString, bytes);
+			return newLocalRef(bytes);
 		}
 
 		public static void CallStaticVoidMethod(IntPtr clazz, IntPtr methodID, jvalue[] args) {
@@ -45,11 +60,11 @@ namespace UnityEngine
 				else if(sig[c]=='I')
 					listArg.Add(args[k].i);
 				else {
-					listArg.Add(listString[(int)args[k].l-1]);
+					listArg.Add((string)listRef[(int)args[k].l-1]);
 					c=sig.IndexOf(';', c);
 				}
 			}
-			listClass[(int)clazz-1].GetMethod("call").Invoke(null, new object[] { method[0], listArg.ToArray() });
+			((Type)listRef[(int)clazz-1]).GetMethod("call").Invoke(null, new object[] { method[0], listArg.ToArray() });
 		}
 	}
 }
