@@ -93,6 +93,8 @@ public class MenuTests
 		Assert.Equal(10, PlayerPrefs.GetInt("nbStar"));
 		Assert.Equal(1, PlayerPrefs.GetInt("up0"));
 		Assert.True(TestGame.Has("[text] BombLevel: Lvl 1") && TestGame.Has("[text] StarCount: X 10"));
+		TestGame.Do("tap ShieldBtn3");   // 50 stars, no longer covered
+		Assert.True(TestGame.Has("[tap] ShieldBtn3 is not enabled"));
 		Assert.Contains("nbStar", File.ReadAllText("cloud.txt"));
 		TestGame.Do("tap Help", "wait 1");
 		Assert.Equal(1f, find("BombTitle").GetComponent<tk2dTextMesh>().color.a);
