@@ -187,6 +187,7 @@ public class WeaponTests
 		shoot(1000);
 		waitFor("Warning(Clone)");
 		shoot(1000);
+		Assert.True(TestGame.Has("[text] StageClear: Game over"));
 		TestGame.Do("tap Retry", "wait 2.5");
 		Assert.Equal(1, SoundManager.Instance.listAudio[0].volume);
 		Assert.Equal(0, Engine.Errors);
