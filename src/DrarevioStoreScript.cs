@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class DrarevioStoreScript : MonoBehaviour 
 {
@@ -238,6 +237,4 @@ public class DrarevioStoreScript : MonoBehaviour
             btn.enabled = true;
         }
     }
-
-    static private Dictionary<string,int> am;
 }

@@ -33,20 +33,13 @@ public class MainMenuScript : MonoBehaviour {
 		isMoving=false;
 		action=new LinearAction();
 		action.endPos=new Vector2(Screen.width,0);
-		tk2dButton tk2dBtn1=btnOptions.GetComponent<tk2dButton>();
-		tk2dBtn1.ButtonPressedEvent+=onOptions;
-		tk2dButton tk2dBtn2=btnFacebook.GetComponent<tk2dButton>();
-		tk2dBtn2.ButtonPressedEvent+=onFacebook;
-		tk2dButton tk2dBtn3=btnShare.GetComponent<tk2dButton>();
-		tk2dBtn3.ButtonPressedEvent+=onShare;
-		tk2dButton tk2dBtn31=btnEvolution.GetComponent<tk2dButton>();
-		tk2dBtn31.ButtonPressedEvent+=onEvolution;
-		tk2dButton tk2dBtn32=btnSurvival.GetComponent<tk2dButton>();
-		tk2dBtn32.ButtonPressedEvent+=onSurvival;
-		tk2dButton tk2dBtn4=btnMoreGames.GetComponent<tk2dButton>();
-		tk2dBtn4.ButtonPressedEvent+=onMoreGames;
-		tk2dButton tk2dBtn7=btnNews.GetComponent<tk2dButton>();
-		tk2dBtn7.ButtonPressedEvent+=onNews;
+		btnOptions.GetComponent<tk2dButton>().ButtonPressedEvent+=onOptions;
+		btnFacebook.GetComponent<tk2dButton>().ButtonPressedEvent+=onFacebook;
+		btnShare.GetComponent<tk2dButton>().ButtonPressedEvent+=onShare;
+		btnEvolution.GetComponent<tk2dButton>().ButtonPressedEvent+=onEvolution;
+		btnSurvival.GetComponent<tk2dButton>().ButtonPressedEvent+=onSurvival;
+		btnMoreGames.GetComponent<tk2dButton>().ButtonPressedEvent+=onMoreGames;
+		btnNews.GetComponent<tk2dButton>().ButtonPressedEvent+=onNews;
 		btnGameCenter.renderer.enabled=false;
 		btnOpenFeint.renderer.enabled=false;
 		// The survival lock depends on this flag; refreshData reads it again once the cloud sync

@@ -12,14 +12,10 @@ public class OptionsScript : MonoBehaviour {
 	
 	void Start () {
 		menuScript=menu.GetComponent<MenuScript>();
-		tk2dButton tk2dBtn5=btnSound.GetComponent<tk2dButton>();
-		tk2dBtn5.ButtonPressedEvent+=onSound;
-		tk2dButton tk2dBtn6=btnVibration.GetComponent<tk2dButton>();
-		tk2dBtn6.ButtonPressedEvent+=onVibration;
-		tk2dButton tk2dBtn7=btnMove.GetComponent<tk2dButton>();
-		tk2dBtn7.ButtonPressedEvent+=onMove;
-		tk2dButton tk2dBtn8=btnBack.GetComponent<tk2dButton>();
-		tk2dBtn8.ButtonPressedEvent+=onBack;
+		btnSound.GetComponent<tk2dButton>().ButtonPressedEvent+=onSound;
+		btnVibration.GetComponent<tk2dButton>().ButtonPressedEvent+=onVibration;
+		btnMove.GetComponent<tk2dButton>().ButtonPressedEvent+=onMove;
+		btnBack.GetComponent<tk2dButton>().ButtonPressedEvent+=onBack;
 		checkSound.renderer.enabled=ConfigManager.Instance.Sound;
 		checkVibration.renderer.enabled=ConfigManager.Instance.Vibration;
 		// With no saved "move" key this reads 0, so the box starts unchecked.

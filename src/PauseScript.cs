@@ -8,12 +8,9 @@ public class PauseScript : MonoBehaviour {
 	public AudioClip sndBtn;
 	
 	void Start () {
-		tk2dButton tk2dBtn=btnResume.GetComponent<tk2dButton>();
-		tk2dBtn.ButtonPressedEvent+=onResume;
-		tk2dButton tk2dBtn2=btnExit.GetComponent<tk2dButton>();
-		tk2dBtn2.ButtonPressedEvent+=onExit;
-		tk2dButton tk2dBtn4=btnMoreGames.GetComponent<tk2dButton>();
-		tk2dBtn4.ButtonPressedEvent+=onMoreGames;
+		btnResume.GetComponent<tk2dButton>().ButtonPressedEvent+=onResume;
+		btnExit.GetComponent<tk2dButton>().ButtonPressedEvent+=onExit;
+		btnMoreGames.GetComponent<tk2dButton>().ButtonPressedEvent+=onMoreGames;
 		ConfigManager.Instance.fixScale(this.transform);
 	}
 	void onResume(tk2dButton btn){

@@ -56,8 +56,6 @@ public class PopupScript : MonoBehaviour {
 	public string parseString(string txt, int sizeChar, int sizeMaxLine)
     {
 		
-		int realSizeChar = sizeChar;
-		
 		string newTxt = "";
 		
         char[] charArray = txt.ToCharArray();
@@ -75,22 +73,22 @@ public class PopupScript : MonoBehaviour {
 				if(i+1 < sizeTxt && ( charArray[i+1] == '?' ||  charArray[i+1] == '!' ||  charArray[i+1] == ';' ||  charArray[i+1] == ':'))
 				{
 					temp+="" + charArray[i]+charArray[i+1];
-					tempSize+=realSizeChar+sizeChar;
+					tempSize+=sizeChar+sizeChar;
 					i++;
 				}
 				
 				
 				// The test is >=, so a word that would exactly fill the line still wraps.
-				if(sizeLigne+tempSize+realSizeChar >= sizeMaxLine)
+				if(sizeLigne+tempSize+sizeChar >= sizeMaxLine)
 				{
-					sizeLigne = tempSize+realSizeChar;
+					sizeLigne = tempSize+sizeChar;
 					tempSize = 0;
 					newTxt+="\n"+temp+" ";
 					temp = "";
 				}
 				else
 				{
-					sizeLigne+=tempSize+realSizeChar; 
+					sizeLigne+=tempSize+sizeChar; 
 					newTxt+=temp+" ";
 					temp = "";
 					tempSize = 0;
@@ -105,7 +103,7 @@ public class PopupScript : MonoBehaviour {
 		
 			// The last word is flushed here because the loop only flushes a word when it reaches a
 			// separator.
-			if(sizeLigne+tempSize+realSizeChar >= sizeMaxLine)
+			if(sizeLigne+tempSize+sizeChar >= sizeMaxLine)
 			{
 				sizeLigne = 0;
 				tempSize = 0;
@@ -114,7 +112,7 @@ public class PopupScript : MonoBehaviour {
 			}
 			else
 			{
-				sizeLigne+=tempSize+realSizeChar; 
+				sizeLigne+=tempSize+sizeChar; 
 				newTxt+=temp+" ";
 				temp = "";
 				tempSize = 0;

@@ -489,14 +489,14 @@ public class UpgradeMenuScript : MonoBehaviour {
 	/// This affects every tk2dButton under this object, including back, next and help.
 	/// </summary>
 	public void disableBtn(){
-		tk2dButton[] listBtn = (tk2dButton[])gameObject.GetComponentsInChildren<tk2dButton>();
+		tk2dButton[] listBtn = gameObject.GetComponentsInChildren<tk2dButton>();
 		foreach (tk2dButton btn in listBtn){			
 			btn.enabled = false;
 		}
 	}
 	
 	public void enableBtn(){
-		tk2dButton[] listBtn = (tk2dButton[])gameObject.GetComponentsInChildren<tk2dButton>();
+		tk2dButton[] listBtn = gameObject.GetComponentsInChildren<tk2dButton>();
 		foreach (tk2dButton btn in listBtn){			
 			btn.enabled = true;
 		}
