@@ -136,36 +136,36 @@ public class DrarevioStoreScript : MonoBehaviour
     private void onItem(tk2dButton btn)
     {
         menuScript.playSndBtn();
-        string idBillin = string.Empty;
+        string idBilling = string.Empty;
 
         int value = int.Parse(btn.name.Substring(btn.name.LastIndexOf('m')+1));
 
         switch(value)
         {
         case 0:
-            idBillin = "com.renrivan.game.shooter.pack1";
+            idBilling = "com.renrivan.game.shooter.pack1";
             PluginScript.Instance.track("AskBuyPack/pack1");
             break;
         case 1:
-            idBillin = "com.renrivan.game.shooter.pack2";
+            idBilling = "com.renrivan.game.shooter.pack2";
             PluginScript.Instance.track("AskBuyPack/pack2");
             break;
         case 2:
-            idBillin = "com.renrivan.game.shooter.pack3";
+            idBilling = "com.renrivan.game.shooter.pack3";
             PluginScript.Instance.track("AskBuyPack/pack3");
             break;
         case 3:
-            idBillin = "com.renrivan.game.shooter.pack4";
+            idBilling = "com.renrivan.game.shooter.pack4";
             PluginScript.Instance.track("AskBuyPack/pack4");
             break;
         case 4:
-            idBillin = "com.renrivan.game.shooter.pack5";
+            idBilling = "com.renrivan.game.shooter.pack5";
             PluginScript.Instance.track("AskBuyPack/pack5");
             break;
         }
 
         isBuying = true;
-        PluginScript.Instance.showBuyFeature(idBillin, TextManager.GetText("TitleInApp"), TextManager.GetText("DescInApp"));
+        PluginScript.Instance.showBuyFeature(idBilling, TextManager.GetText("TitleInApp"), TextManager.GetText("DescInApp"));
     }
 
     private void onBack(tk2dButton btn)

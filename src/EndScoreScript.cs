@@ -218,7 +218,7 @@ public class EndScoreScript : MonoBehaviour {
 	void FixedUpdate() {
 		// Centres the visible buttons horizontally, using their collider widths and 20*Mul gaps.
 		if(align) {
-			float dt=20;
+			float gap=20;
 			
 			float mSize=0;
 			float posX=0;
@@ -227,7 +227,7 @@ public class EndScoreScript : MonoBehaviour {
 			foreach(GameObject go in listBtn) {
 				if(go.renderer.enabled) {
 					if(! first)
-						mSize+=dt*ConfigManager.Instance.Mul;
+						mSize+=gap*ConfigManager.Instance.Mul;
 					
 					BoxCollider bc=go.GetComponent<BoxCollider>();
 					mSize+=bc.bounds.size.x;
@@ -242,7 +242,7 @@ public class EndScoreScript : MonoBehaviour {
 					BoxCollider bc=go.GetComponent<BoxCollider>();
 					posX+=bc.bounds.size.x/2;
 					go.transform.position=new Vector3(posX, go.transform.position.y, go.transform.position.z);
-					posX+=bc.bounds.size.x/2+dt*ConfigManager.Instance.Mul;
+					posX+=bc.bounds.size.x/2+gap*ConfigManager.Instance.Mul;
 				}
 			}
 			

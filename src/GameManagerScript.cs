@@ -256,13 +256,13 @@ public class GameManagerScript : MonoBehaviour
 		XmlDocument doc = new XmlDocument();
 		doc.LoadXml(levelAsset.text);
 		
-		XmlNodeList enemysNodes = doc.GetElementsByTagName("object");
+		XmlNodeList objectNodes = doc.GetElementsByTagName("object");
 		
 		listObjects.Clear();
 		
 		ObjectInfo obj ;
 		
-		foreach(XmlNode node in enemysNodes)
+		foreach(XmlNode node in objectNodes)
 		{
 			obj = new ObjectInfo();
 			
@@ -454,7 +454,7 @@ public class GameManagerScript : MonoBehaviour
 		}
 		else
 		{
-			bool noInShoot = false ;
+			bool hasMainShoot = false ;
 			
 			for(int i = 0 ; i < 6 ; ++i)
 			{
@@ -467,10 +467,10 @@ public class GameManagerScript : MonoBehaviour
 				// Slot 2 does not count as a main weapon; if nothing else stays active and slot 0
 				// is off, slot 0 goes back to 0 so the ship can still fire.
 				if(listLevelShoot[i] >=0 && i != 2)
-					noInShoot = true;
+					hasMainShoot = true;
 			}
 			
-			if(!noInShoot && listLevelShoot[0] < 0 )
+			if(!hasMainShoot && listLevelShoot[0] < 0 )
 				listLevelShoot[0] = 0;
 			
 			
@@ -762,10 +762,10 @@ public class GameManagerScript : MonoBehaviour
 				
 				GameObject bossAtlas =  Instantiate(ConfigManager.Instance.GetPrefabAtlas("Boss"+numBossType+"Collection"), Vector3.zero, Quaternion.identity) as GameObject;
 
-				GameObject generator = Instantiate(ConfigManager.Instance.GetPrefab("Boss"+numBossType)
+				GameObject boss = Instantiate(ConfigManager.Instance.GetPrefab("Boss"+numBossType)
 				                                   	, listObjects[index].pos,Quaternion.identity) as GameObject;
 				
-				EnemyScript script = generator.GetComponent<EnemyScript>() ;
+				EnemyScript script = boss.GetComponent<EnemyScript>() ;
 				script.atlas = bossAtlas;
 				
 				foreach(IAction mvt in listObjects[index].listMvt)

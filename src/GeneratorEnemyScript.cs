@@ -57,10 +57,10 @@ public class GeneratorEnemyScript : MonoBehaviour
 		if(time <=0)
 		{
 			// info.id starts at 1, so id "1" uses Enemy01.
-			GameObject generator = Instantiate(listEnemy[int.Parse(info.id)-1]
+			GameObject enemy = Instantiate(listEnemy[int.Parse(info.id)-1]
 			, info.pos,Quaternion.identity) as GameObject;
 			
-			EnemyScript script = generator.GetComponent<EnemyScript>() ;
+			EnemyScript script = enemy.GetComponent<EnemyScript>() ;
 			
 			foreach(IAction mvt in info.listMvt)
 			{

@@ -264,14 +264,14 @@ public class HudScript : MonoBehaviour
         set
         {
             _score = value;
-            tk2dTextMesh score = textScore.GetComponent<tk2dTextMesh>();
-            score.text = string.Empty + this.score;
-            for(int i = score.text.Length; i < 9; i++) 
+            tk2dTextMesh scoreTxt = textScore.GetComponent<tk2dTextMesh>();
+            scoreTxt.text = string.Empty + this.score;
+            for(int i = scoreTxt.text.Length; i < 9; i++) 
             {
-                score.text = "0" + score.text;
+                scoreTxt.text = "0" + scoreTxt.text;
             }
 
-            score.Commit();
+            scoreTxt.Commit();
         }
     }
 

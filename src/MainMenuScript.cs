@@ -218,7 +218,7 @@ public class MainMenuScript : MonoBehaviour {
 		}
 		if(align>=0){
 			if(align==0){
-				float mulX=10f;
+				float gap=10f;
 				float totalX=0;
 				float xLeft=0;
 				bool first=true;
@@ -235,7 +235,7 @@ public class MainMenuScript : MonoBehaviour {
 				// 320.
 				foreach(GameObject btn in listBtn){
 					if(btn.renderer.enabled){
-						if(!first){ totalX+=mulX*ConfigManager.Instance.Mul;}
+						if(!first){ totalX+=gap*ConfigManager.Instance.Mul;}
 						BoxCollider bc=btn.GetComponent<BoxCollider>();
 						totalX+=bc.size.x;
 						first=false;	
@@ -250,7 +250,7 @@ public class MainMenuScript : MonoBehaviour {
 						BoxCollider bc=btn.GetComponent<BoxCollider>();
 						xLeft+=bc.size.x/2;
 						btn.transform.localPosition=new Vector3(xLeft,btn.transform.localPosition.y,btn.transform.localPosition.z);
-						xLeft+=bc.size.x/2+mulX*ConfigManager.Instance.Mul;
+						xLeft+=bc.size.x/2+gap*ConfigManager.Instance.Mul;
 						first=false;	
 						
 					}

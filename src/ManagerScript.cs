@@ -25,7 +25,7 @@ public class ManagerScript:MonoBehaviour {
 	public GameType mode;
 	public int nbStars;
 	
-	private int nbAchievementsunlocked;
+	private int nbAchievementsUnlocked;
 	private int nbEnemiesKilled;
 	private int totalScore;
 	private int totalStars;
@@ -65,7 +65,7 @@ public class ManagerScript:MonoBehaviour {
 		for(int i=0;i<19;++i){
 			listAchievementsUnlocked[i]=PlayerPrefs.GetInt("ach"+i,0)==1;
 			if(listAchievementsUnlocked[i]){
-				nbAchievementsunlocked++;	
+				nbAchievementsUnlocked++;	
 			}
 		}
 		nbEnemiesKilled=PlayerPrefs.GetInt("nbEnemiesKilled",0);
@@ -93,15 +93,15 @@ public class ManagerScript:MonoBehaviour {
 			PlayerPrefs.SetInt("ach"+(int)ach,1);
 			PluginScript.Instance.saveIntForCloud("ach"+(int)ach,1);
 			listAchievementsUnlocked[(int)ach]=true;
-			nbAchievementsunlocked++;
+			nbAchievementsUnlocked++;
 			// Reaching 18 unlocks slot 18 too; the check sits inside the first-unlock branch, so
 			// it runs only once per new unlock.
-			if(nbAchievementsunlocked>=18){//all achievements
+			if(nbAchievementsUnlocked>=18){//all achievements
 				PluginScript.Instance.submitAchievement(listAchievements[18],100);
 				PlayerPrefs.SetInt("ach"+18,1);
 				PluginScript.Instance.saveIntForCloud("ach"+18,1);
 				listAchievementsUnlocked[18]=true;
-				nbAchievementsunlocked++;
+				nbAchievementsUnlocked++;
 			}
 			PlayerPrefs.Save();
 		}

@@ -342,19 +342,19 @@ public class ShipScript : MonoBehaviour {
 							}
 
 						} else {
-							Quaternion vec = Quaternion.AngleAxis (ss.angle, Vector3.forward);
+							Quaternion rot = Quaternion.AngleAxis (ss.angle, Vector3.forward);
 							GameObject obj;
 							if (i < 4) {
-								obj = Instantiate(ConfigManager.Instance.GetPrefab(type.laser), transform.position + new Vector3 (ss.offset.x * ConfigManager.Instance.MulScale.x, ss.offset.y * ConfigManager.Instance.MulScale.y, 0), vec) as GameObject;
+								obj = Instantiate(ConfigManager.Instance.GetPrefab(type.laser), transform.position + new Vector3 (ss.offset.x * ConfigManager.Instance.MulScale.x, ss.offset.y * ConfigManager.Instance.MulScale.y, 0), rot) as GameObject;
 							} else {
-								obj = Instantiate(ConfigManager.Instance.GetPrefab(type.laser), mini [i - 4].transform.position + new Vector3 (ss.offset.x * ConfigManager.Instance.MulScale.x, ss.offset.y * ConfigManager.Instance.MulScale.y, 0), vec) as GameObject;
+								obj = Instantiate(ConfigManager.Instance.GetPrefab(type.laser), mini [i - 4].transform.position + new Vector3 (ss.offset.x * ConfigManager.Instance.MulScale.x, ss.offset.y * ConfigManager.Instance.MulScale.y, 0), rot) as GameObject;
 							}
 							LaserScript laserScript = obj.GetComponent<LaserScript> ();
 							laserScript.damage = type.damage;
 							laserScript.speed = type.speed * ConfigManager.Instance.MulScale.y;
 							// Direction is Vector3.up rotated by the shot angle about the z axis,
 							// matching the spawn rotation.
-							laserScript.dir = vec * Vector3.up;
+							laserScript.dir = rot * Vector3.up;
 							laserScript.aoe = type.aoe;
 							laserScript.distMaxAoe = type.distMaxAoe;
 							obj.transform.localScale *= ss.scale;

@@ -6,23 +6,23 @@ public class TutoFireScript : MonoBehaviour {
 	
 	private float speed = 400f;
 	private Vector2[] listDirFire = new Vector2[6];
-	private Vector3[] lisPosFire = new Vector3[6];
+	private Vector3[] listPosFire = new Vector3[6];
 	
 	/// <summary>
 	/// These offsets are local start points around the ship, mirrored in pairs: 0/5, 1/4 and 2/3.
 	/// The reset in Update returns to them, not to the parent position.
 	/// </summary>
 	void Awake(){
-		lisPosFire[0] = new Vector3(4f,24f,0f);
-		lisPosFire[1] = new Vector3(14f,0f,0f);
-		lisPosFire[2] = new Vector3(11f,6f,0f);
-		lisPosFire[3] = new Vector3(-11f,6f,0f);
-		lisPosFire[4] = new Vector3(-14f,0f,0f);
-		lisPosFire[5] = new Vector3(-4f,24f,0f);
+		listPosFire[0] = new Vector3(4f,24f,0f);
+		listPosFire[1] = new Vector3(14f,0f,0f);
+		listPosFire[2] = new Vector3(11f,6f,0f);
+		listPosFire[3] = new Vector3(-11f,6f,0f);
+		listPosFire[4] = new Vector3(-14f,0f,0f);
+		listPosFire[5] = new Vector3(-4f,24f,0f);
 		
 		for (int i=0; i<6; ++i){
 			listFire[i].renderer.enabled = false;
-			listFire[i].transform.localPosition = lisPosFire[i];
+			listFire[i].transform.localPosition = listPosFire[i];
 		}
 		
 		// Shots 0 and 5 fly straight up. Shots 1 and 2 tilt 20 degrees one way and shots 3 and 4
@@ -99,7 +99,7 @@ public class TutoFireScript : MonoBehaviour {
 		
 		if (back){
 			for (int i=0; i<6; ++i){
-				listFire[i].transform.localPosition = lisPosFire[i];
+				listFire[i].transform.localPosition = listPosFire[i];
 			}
 		}
 	}
