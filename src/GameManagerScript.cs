@@ -137,12 +137,12 @@ public class GameManagerScript : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		listLevelShoot[1] = -1;
-		listLevelShoot[0] = 0;
+		listLevelShoot[(int)BonusScript.BonusType.Arc] = -1;
+		listLevelShoot[(int)BonusScript.BonusType.Fire] = 0;
 		
-		listLevelShoot[2] = -1; 
+		listLevelShoot[(int)BonusScript.BonusType.Missile] = -1; 
 		
-		listLevelShoot[3] = -1; 
+		listLevelShoot[(int)BonusScript.BonusType.BigLaser] = -1; 
 		listLevelShoot[4] = 0; 
 		
 		listLevelShoot[5] = 0; 
@@ -190,8 +190,8 @@ public class GameManagerScript : MonoBehaviour
 		
 		// Upgrade 0 adds bombs and upgrade 8 adds lives, for example "up0"=2 gives 3 bombs.
 		// restart recomputes these the same way.
-		nbBomb = 1 + PlayerPrefs.GetInt("up"+0,0);
-		nbLife = 2 + PlayerPrefs.GetInt("up"+8,0);
+		nbBomb = 1 + PlayerPrefs.GetInt("up"+(int)UpgradeType.NbBomb,0);
+		nbLife = 2 + PlayerPrefs.GetInt("up"+(int)UpgradeType.NbLife,0);
 		
 		
 		readLevel() ;
@@ -403,8 +403,8 @@ public class GameManagerScript : MonoBehaviour
 		verifEnd = 0;
 		bossIsActive = false;
 		
-		nbBomb = 1 + PlayerPrefs.GetInt("up"+0,0);
-		nbLife = 2 + PlayerPrefs.GetInt("up"+8,0);
+		nbBomb = 1 + PlayerPrefs.GetInt("up"+(int)UpgradeType.NbBomb,0);
+		nbLife = 2 + PlayerPrefs.GetInt("up"+(int)UpgradeType.NbLife,0);
 		
 		time = 0.0f;
 		index = 0;
@@ -450,7 +450,7 @@ public class GameManagerScript : MonoBehaviour
 				 listLevelShoot[i] = -1;
 			}
 			
-			listLevelShoot[0] = 0 ;
+			listLevelShoot[(int)BonusScript.BonusType.Fire] = 0 ;
 		}
 		else
 		{
@@ -464,14 +464,14 @@ public class GameManagerScript : MonoBehaviour
 					 hudLayerScript.setHudShoot((BonusScript.BonusType)i, listLevelShoot[i]);
 				}
 					
-				// Slot 2 does not count as a main weapon; if nothing else stays active and slot 0
-				// is off, slot 0 goes back to 0 so the ship can still fire.
-				if(listLevelShoot[i] >=0 && i != 2)
+				// The missile does not count as a main weapon; if nothing else stays active and fire
+				// is off, fire goes back to level 0 so the ship can still shoot.
+				if(listLevelShoot[i] >=0 && i != (int)BonusScript.BonusType.Missile)
 					hasMainShoot = true;
 			}
 			
-			if(!hasMainShoot && listLevelShoot[0] < 0 )
-				listLevelShoot[0] = 0;
+			if(!hasMainShoot && listLevelShoot[(int)BonusScript.BonusType.Fire] < 0 )
+				listLevelShoot[(int)BonusScript.BonusType.Fire] = 0;
 			
 			
 		}

@@ -358,7 +358,7 @@ public class HudScript : MonoBehaviour
     {
         fire.renderer.enabled = false;
         lvlPrimary.renderer.enabled = false;
-        lvlPrimary.text = 0 + "/" + GameManagerScript.Instance.levelUp[7];
+        lvlPrimary.text = 0 + "/" + GameManagerScript.Instance.GetLevelUp(UpgradeType.Power_Fire);
         lvlPrimary.Commit();
 
         arc.renderer.enabled = false;
@@ -393,7 +393,7 @@ public class HudScript : MonoBehaviour
                 arc.renderer.enabled = false;
                 bigLaser.renderer.enabled = false;
                 fire.renderer.enabled = true;
-                lvlPrimary.text = level + "/" + GameManagerScript.Instance.levelUp[7];
+                lvlPrimary.text = level + "/" + GameManagerScript.Instance.GetLevelUp(UpgradeType.Power_Fire);
                 lvlPrimary.Commit();
                 lvlPrimary.renderer.enabled = true;
                 cadrePrimary.renderer.enabled = true;
@@ -412,7 +412,7 @@ public class HudScript : MonoBehaviour
                 fire.renderer.enabled = false;
                 bigLaser.renderer.enabled = false;
                 arc.renderer.enabled = true;
-                lvlPrimary.text = (level+1) + "/" + GameManagerScript.Instance.levelUp[1];
+                lvlPrimary.text = (level+1) + "/" + GameManagerScript.Instance.GetLevelUp(UpgradeType.Power_Arc);
                 lvlPrimary.Commit();
                 lvlPrimary.renderer.enabled = true;
                 cadrePrimary.renderer.enabled = true;
@@ -430,7 +430,7 @@ public class HudScript : MonoBehaviour
             else
             {
                 missile.renderer.enabled = true;
-                lvlSecondary.text = (level+1) + "/" + GameManagerScript.Instance.levelUp[6];
+                lvlSecondary.text = (level+1) + "/" + GameManagerScript.Instance.GetLevelUp(UpgradeType.Power_Missile);
                 lvlSecondary.Commit();
                 lvlSecondary.renderer.enabled = true;
                 cadreSecondary.renderer.enabled = true;
@@ -451,7 +451,7 @@ public class HudScript : MonoBehaviour
                 fire.renderer.enabled = false;
                 arc.renderer.enabled = false;
                 bigLaser.renderer.enabled = true;
-                lvlPrimary.text = (level+1) + "/" + GameManagerScript.Instance.levelUp[3];
+                lvlPrimary.text = (level+1) + "/" + GameManagerScript.Instance.GetLevelUp(UpgradeType.Power_BigLaser);
                 lvlPrimary.Commit();
                 lvlPrimary.renderer.enabled = true;
                 cadrePrimary.renderer.enabled = true;

@@ -94,13 +94,13 @@ public class ManagerScript:MonoBehaviour {
 			PluginScript.Instance.saveIntForCloud("ach"+(int)ach,1);
 			listAchievementsUnlocked[(int)ach]=true;
 			nbAchievementsUnlocked++;
-			// Reaching 18 unlocks slot 18 too; the check sits inside the first-unlock branch, so
+			// Reaching 18 unlocks AllSuccess too; the check sits inside the first-unlock branch, so
 			// it runs only once per new unlock.
 			if(nbAchievementsUnlocked>=18){//all achievements
-				PluginScript.Instance.submitAchievement(listAchievements[18],100);
-				PlayerPrefs.SetInt("ach"+18,1);
-				PluginScript.Instance.saveIntForCloud("ach"+18,1);
-				listAchievementsUnlocked[18]=true;
+				PluginScript.Instance.submitAchievement(listAchievements[(int)AchievementType.AllSuccess],100);
+				PlayerPrefs.SetInt("ach"+(int)AchievementType.AllSuccess,1);
+				PluginScript.Instance.saveIntForCloud("ach"+(int)AchievementType.AllSuccess,1);
+				listAchievementsUnlocked[(int)AchievementType.AllSuccess]=true;
 				nbAchievementsUnlocked++;
 			}
 			PlayerPrefs.Save();

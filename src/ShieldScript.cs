@@ -36,9 +36,8 @@ public class ShieldScript : MonoBehaviour {
 	public void activeShield () {
 		shipInfo	= prefabShipInfo.GetComponent<ShipInfoScript>();
 		
-		// Base shield life times the upgrade ratio for the shield's upgrade level (levelUp slot
-		// 2).
-		lifeMax		= shipInfo.lifeShield * GameManagerScript.Instance.listRatioUp.shield[GameManagerScript.Instance.levelUp[2]];
+		// Base shield life times the upgrade ratio for the shield's upgrade level.
+		lifeMax		= shipInfo.lifeShield * GameManagerScript.Instance.listRatioUp.shield[GameManagerScript.Instance.GetLevelUp(UpgradeType.Shield)];
 		life		= lifeMax;
 		
 		alpha = 0;
@@ -65,7 +64,7 @@ public class ShieldScript : MonoBehaviour {
 	}
 	
 	public void reset() {
-		lifeMax	= shipInfo.lifeShield * GameManagerScript.Instance.listRatioUp.shield[GameManagerScript.Instance.levelUp[2]];
+		lifeMax	= shipInfo.lifeShield * GameManagerScript.Instance.listRatioUp.shield[GameManagerScript.Instance.GetLevelUp(UpgradeType.Shield)];
 		life		= lifeMax;
 		hs.setEnergyShield(1);
 	}

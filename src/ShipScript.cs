@@ -80,7 +80,7 @@ public class ShipScript : MonoBehaviour {
 		anim = GetComponent<tk2dAnimatedSprite> ();
 		shipInfo = prefabShipInfo.GetComponent<ShipInfoScript> ();
 		
-		lifeMax = shipInfo.life * GameManagerScript.Instance.listRatioUp.life [GameManagerScript.Instance.levelUp [4]];
+		lifeMax = shipInfo.life * GameManagerScript.Instance.listRatioUp.life [GameManagerScript.Instance.GetLevelUp (UpgradeType.Life)];
 		life = lifeMax;
 
 		GameObject hud = GameObject.FindGameObjectWithTag ("HUD");
@@ -304,16 +304,16 @@ public class ShipScript : MonoBehaviour {
 					//choose type of missiles
 					if (i < 4) { //ship type of missiles
 						switch (i) {
-						case 1:
+						case (int)BonusScript.BonusType.Arc:
 							type = shipInfo.listArcShoot [GameManagerScript.Instance.listLevelShoot [i]];
 							break;
-						case 0:
+						case (int)BonusScript.BonusType.Fire:
 							type = shipInfo.listFireShoot [GameManagerScript.Instance.listLevelShoot [i]];
 							break;
-						case 2:
+						case (int)BonusScript.BonusType.Missile:
 							type = shipInfo.listMissileShoot [GameManagerScript.Instance.listLevelShoot [i]];
 							break;
-						case 3:
+						case (int)BonusScript.BonusType.BigLaser:
 							type = shipInfo.listBigLaserShoot [GameManagerScript.Instance.listLevelShoot [i]];
 							bigLaserActive = true;	
 							break;
@@ -375,9 +375,9 @@ public class ShipScript : MonoBehaviour {
 			return;
 		SoundManager.Instance.vibrate ();
 
-		// Incoming damage is scaled by the defense ratio for upgrade level slot 5; life is clamped
+		// Incoming damage is scaled by the defense ratio for the Defense upgrade level; life is clamped
 		// at 0 before the HUD update so the bar never goes negative.
-		life -= damage * GameManagerScript.Instance.listRatioUp.defense [GameManagerScript.Instance.levelUp [5]];
+		life -= damage * GameManagerScript.Instance.listRatioUp.defense [GameManagerScript.Instance.GetLevelUp (UpgradeType.Defense)];
 		
 		if (life < 0)
 			life = 0;
@@ -465,8 +465,8 @@ public class ShipScript : MonoBehaviour {
 									}
 									// Arc, Fire and BigLaser are mutually exclusive: taking one
 									// disables the other two; Missile stacks with any of them.
-									GameManagerScript.Instance.listLevelShoot [0] = -1;
-									GameManagerScript.Instance.listLevelShoot [3] = -1;
+									GameManagerScript.Instance.listLevelShoot [(int)BonusScript.BonusType.Fire] = -1;
+									GameManagerScript.Instance.listLevelShoot [(int)BonusScript.BonusType.BigLaser] = -1;
 									bigLaser.SetActiveRecursively (false);
 									hs.setHudShoot (bonusScript.type, GameManagerScript.Instance.listLevelShoot [indexShoot]);
 							}
@@ -480,8 +480,8 @@ public class ShipScript : MonoBehaviour {
 									if (GameManagerScript.Instance.listLevelShoot [indexShoot] >= shipInfo.listFireShoot.Count) {
 											GameManagerScript.Instance.listLevelShoot [indexShoot] = shipInfo.listFireShoot.Count - 1;
 									}
-									GameManagerScript.Instance.listLevelShoot [1] = -1;
-									GameManagerScript.Instance.listLevelShoot [3] = -1;
+									GameManagerScript.Instance.listLevelShoot [(int)BonusScript.BonusType.Arc] = -1;
+									GameManagerScript.Instance.listLevelShoot [(int)BonusScript.BonusType.BigLaser] = -1;
 									bigLaser.SetActiveRecursively (false);
 									hs.setHudShoot (bonusScript.type, GameManagerScript.Instance.listLevelShoot [indexShoot]);
 							}
@@ -493,8 +493,8 @@ public class ShipScript : MonoBehaviour {
 									if (GameManagerScript.Instance.listLevelShoot [indexShoot] >= shipInfo.listBigLaserShoot.Count) {
 											GameManagerScript.Instance.listLevelShoot [indexShoot] = shipInfo.listBigLaserShoot.Count - 1;
 									}
-									GameManagerScript.Instance.listLevelShoot [1] = -1;
-									GameManagerScript.Instance.listLevelShoot [0] = -1;
+									GameManagerScript.Instance.listLevelShoot [(int)BonusScript.BonusType.Arc] = -1;
+									GameManagerScript.Instance.listLevelShoot [(int)BonusScript.BonusType.Fire] = -1;
 									changeBigLaser = true;
 									hs.setHudShoot (bonusScript.type, GameManagerScript.Instance.listLevelShoot [indexShoot]);
 							}
