@@ -66,7 +66,7 @@ public class EndScoreScript : MonoBehaviour {
 				PluginScript.Instance.saveIntForCloud("levelMax", levelWin+1);
 			}
 			
-			//save difficuly
+			//save difficulty
 			int levelSave, diffSave;
 			// Winning the last level records the next difficulty under key "diff0". Any other
 			// level records the current difficulty under its own key.

@@ -31,7 +31,7 @@ public class ShipScript : MonoBehaviour {
 	private float lifeMax;	//maximum life
 	private Vector2 lastTouch = new Vector2 (-1, -1);	//last touch position (screen space) to detect if user move the pad or not
 	
-	private Vector2 move = new Vector2 (0, 0);	//displacemnet vector
+	private Vector2 move = new Vector2 (0, 0);	//displacement vector
 	
 	private tk2dAnimatedSprite anim;	//animator component
 	private ShipState state; //current state
