@@ -47,8 +47,8 @@ public class MenuScript : MonoBehaviour {
 	}
 	private void Start(){
 		PluginScript.Instance.CloudFinish+=onCloudFinish;
-		tk2dCameraAnchor tk2d=this.GetComponent<tk2dCameraAnchor>();
-		tk2d.tk2dCamera=Camera.main.GetComponent<tk2dCamera>();
+		tk2dCameraAnchor anchor=this.GetComponent<tk2dCameraAnchor>();
+		anchor.tk2dCamera=Camera.main.GetComponent<tk2dCamera>();
 	}
 	public void onCloudFinish(){
 		bool newVal=PlayerPrefs.GetInt("noPub",0)==1;
