@@ -375,8 +375,8 @@ public class ShipScript : MonoBehaviour {
 			return;
 		SoundManager.Instance.vibrate ();
 
-		// Incoming damage is scaled by the defense ratio for the Defense upgrade level; life is clamped
-		// at 0 before the HUD update so the bar never goes negative.
+		// Incoming damage is scaled by the defense ratio for the Defense upgrade level; life is
+		// clamped at 0 before the HUD update so the bar never goes negative.
 		life -= damage * GameManagerScript.Instance.listRatioUp.defense [GameManagerScript.Instance.GetLevelUp (UpgradeType.Defense)];
 		
 		if (life < 0)
